@@ -516,7 +516,7 @@ namespace Crocs_World_Construction_Kit
 
         #region functions
         //drawing things for window
-        public int drawText(string output, int x, int y, Color c, SpriteFont font, float scale, int maxWidth)
+        public int drawText(string output, int x, int y, Color c, SpriteFont font, float scale, int maxWidth = 0)
         {
             // Callers pass a scale at twice the drawn size. A scale of 2.0 draws the text at 1.0.
             scale *= 0.5f;

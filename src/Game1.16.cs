@@ -539,7 +539,7 @@ namespace Crocs_World_Construction_Kit
         /// </summary>
         public bool IsConnectedToInternet()
         {
-            return (Activity as Activity1).IsConnectedToInternet();
+            return (mainActivity as Activity1).IsConnectedToInternet();
         }
 
         #endregion

@@ -282,11 +282,6 @@ namespace Crocs_World_Construction_Kit
             loadData();
         }
 
-        protected override void UnloadContent()
-        {
-            
-        }
-
         protected override void Update(GameTime gameTime)
         {
             now = gameTime.TotalGameTime.TotalMilliseconds;

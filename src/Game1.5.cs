@@ -32,7 +32,7 @@ namespace Crocs_World_Construction_Kit
  {
   void checkAdTimer()
   {
-   var mainActivity = (Activity1)Game.Activity;
+   var mainActivity = (Activity1)this.mainActivity;
 
    // The banner is hidden on every call, whether or not an interstitial follows.
    mainActivity.HideBannerAd();
@@ -95,26 +95,26 @@ namespace Crocs_World_Construction_Kit
 
   public string GetApplicationVersion()
   {
-   var mainActivity = (Activity1)Game.Activity;
+   var mainActivity = (Activity1)this.mainActivity;
    return mainActivity.version;
   }
 
 
   void hideAds()
   {
-   var mainActivity = (Activity1)Game.Activity;
+   var mainActivity = (Activity1)this.mainActivity;
    mainActivity.HideBannerAd();
   }
 
   void showAds()
   {
-   var mainActivity = (Activity1)Game.Activity;
+   var mainActivity = (Activity1)this.mainActivity;
    mainActivity.CreateBannerAd();
   }
 
   void showInterstitialAd()
   {
-   var mainActivity = (Activity1)Game.Activity;
+   var mainActivity = (Activity1)this.mainActivity;
    mainActivity.ShowInterstitialAd();
   }
 

@@ -1065,7 +1065,7 @@ namespace Crocs_World_Construction_Kit
 												ShowTextbox (this.loader.GetText (Resource.String.textInputLevelName), levelSelect [i].name);
 
 											} else if ((levelSelect [i].getRectButtonCopy (dragOffsetY).Contains (new Point (myArrayTouchX [0], myArrayTouchY [0]))) && (levelSelect [i].guid != null)) {
-												((Activity1)Activity).copyToClipboard (levelSelect [i].guid, "Crocs World Construction Kit");
+												((Activity1)mainActivity).copyToClipboard (levelSelect [i].guid, "Crocs World Construction Kit");
 											}
 										}
 									}
@@ -1093,7 +1093,7 @@ namespace Crocs_World_Construction_Kit
 												oldMenustate = menustate;
 												getLevelFromS3 (currentGUID, levelSelectOnline [i].version);
 											}  else if ((levelSelectOnline [i].getRectButtonCopy (dragOffsetY).Contains (new Point (myArrayTouchX [0], myArrayTouchY [0]))) && (levelSelectOnline [i].guid != null)) {
-												((Activity1)Activity).copyToClipboard (levelSelectOnline [i].guid, "Crocs World Construction Kit");
+												((Activity1)mainActivity).copyToClipboard (levelSelectOnline [i].guid, "Crocs World Construction Kit");
 											}
 										}
 									}

@@ -38,7 +38,7 @@ namespace Crocs_World_Construction_Kit
     /// <summary>
     /// This is the main type for your game
     /// </summary>
-    public class Game1 : Microsoft.Xna.Framework.Game
+    public partial class Game1 : Microsoft.Xna.Framework.Game
     {
         GraphicsDeviceManager graphics;
         SpriteBatch spriteBatch;
@@ -525,7 +525,7 @@ namespace Crocs_World_Construction_Kit
         /// urlAWS is an ordinary field, not a constant, so it can be replaced at runtime before any
         /// download or upload uses it.
         /// </summary>
-        string urlAWS = "http://levels.example";
+        string urlAWS = Environment.GetEnvironmentVariable("CWCK_SERVER_URL") ?? "http://levels.example";
 
         public Game1()
         {

@@ -114,6 +114,27 @@ namespace Crocs_World_Construction_Kit {
 			// aapt resource value: 0x7f03000e
 			public const int Continue = 2130903054;
 			
+			// aapt resource value: 0x7f030053
+			public const int Credits_Text_0 = 2130903123;
+			
+			// aapt resource value: 0x7f030054
+			public const int Credits_Text_1 = 2130903124;
+			
+			// aapt resource value: 0x7f030055
+			public const int Credits_Text_2 = 2130903125;
+			
+			// aapt resource value: 0x7f030056
+			public const int Credits_Text_3 = 2130903126;
+			
+			// aapt resource value: 0x7f030057
+			public const int Credits_Text_4 = 2130903127;
+			
+			// aapt resource value: 0x7f030058
+			public const int Credits_Text_5 = 2130903128;
+			
+			// aapt resource value: 0x7f030059
+			public const int Credits_Text_6 = 2130903129;
+			
 			// aapt resource value: 0x7f030016
 			public const int DELETE = 2130903062;
 			
@@ -141,17 +162,107 @@ namespace Crocs_World_Construction_Kit {
 			// aapt resource value: 0x7f030050
 			public const int Latest = 2130903120;
 			
+			// aapt resource value: 0x7f03005a
+			public const int LevelSelect_Create_New_Level = 2130903130;
+			
+			// aapt resource value: 0x7f03005b
+			public const int LevelSelect_Delete = 2130903131;
+			
+			// aapt resource value: 0x7f03005c
+			public const int LevelSelect_Demo_Mode = 2130903132;
+			
+			// aapt resource value: 0x7f03005d
+			public const int LevelSelect_Downloading = 2130903133;
+			
+			// aapt resource value: 0x7f03005e
+			public const int LevelSelect_Edit = 2130903134;
+			
+			// aapt resource value: 0x7f03005f
+			public const int LevelSelect_Map_ID_Then = 2130903135;
+			
+			// aapt resource value: 0x7f030060
+			public const int LevelSelect_Play = 2130903136;
+			
+			// aapt resource value: 0x7f030061
+			public const int LevelSelect_Upload_Map = 2130903137;
+			
+			// aapt resource value: 0x7f030062
+			public const int LevelSelect_Uploading = 2130903138;
+			
 			// aapt resource value: 0x7f030022
 			public const int Levelpublished = 2130903074;
 			
 			// aapt resource value: 0x7f030026
 			public const int Loadinglevellist = 2130903078;
 			
+			// aapt resource value: 0x7f030063
+			public const int Main_Create_Level = 2130903139;
+			
+			// aapt resource value: 0x7f030064
+			public const int Main_Online_Maps = 2130903140;
+			
+			// aapt resource value: 0x7f030065
+			public const int Main_Play_Levels = 2130903141;
+			
 			// aapt resource value: 0x7f030028
 			public const int Makenewlevel = 2130903080;
 			
 			// aapt resource value: 0x7f030029
 			public const int MapID = 2130903081;
+			
+			// aapt resource value: 0x7f030066
+			public const int Message_Enemies = 2130903142;
+			
+			// aapt resource value: 0x7f030067
+			public const int Message_Find_Map_ID = 2130903143;
+			
+			// aapt resource value: 0x7f030068
+			public const int Message_Game_Over = 2130903144;
+			
+			// aapt resource value: 0x7f030069
+			public const int Message_Jewels = 2130903145;
+			
+			// aapt resource value: 0x7f03006a
+			public const int Message_Level = 2130903146;
+			
+			// aapt resource value: 0x7f03006b
+			public const int Message_Level_Published = 2130903147;
+			
+			// aapt resource value: 0x7f03006c
+			public const int Message_Level_Unlocked = 2130903148;
+			
+			// aapt resource value: 0x7f03006d
+			public const int Message_Level_Unlocked_2 = 2130903149;
+			
+			// aapt resource value: 0x7f03006e
+			public const int Message_Map_ID = 2130903150;
+			
+			// aapt resource value: 0x7f03006f
+			public const int Message_Map_Name = 2130903151;
+			
+			// aapt resource value: 0x7f030070
+			public const int Message_Most_Recent = 2130903152;
+			
+			// aapt resource value: 0x7f030071
+			public const int Message_Play_Map = 2130903153;
+			
+			// aapt resource value: 0x7f030072
+			public const int Message_Popular = 2130903154;
+			
+			// aapt resource value: 0x7f030073
+			public const int Message_Random_Map = 2130903155;
+			
+			// aapt resource value: 0x7f030074
+			public const int Message_Rate_Map = 2130903156;
+			
+			// aapt resource value: 0x7f030075
+			public const int Message_Rated = 2130903157;
+			
+			// aapt resource value: 0x7f030076
+			public const int Message_Search = 2130903158;
+			
+			// aapt resource value: 0x7f030077
+			public const int Message_Try_Again = 2130903159;
 			
 			// aapt resource value: 0x7f03002b
 			public const int Mostpopular = 2130903083;
@@ -204,6 +315,24 @@ namespace Crocs_World_Construction_Kit {
 			// aapt resource value: 0x7f030045
 			public const int Search = 2130903109;
 			
+			// aapt resource value: 0x7f030078
+			public const int Settings_Audio = 2130903160;
+			
+			// aapt resource value: 0x7f030079
+			public const int Settings_Music_Off = 2130903161;
+			
+			// aapt resource value: 0x7f03007a
+			public const int Settings_Music_On = 2130903162;
+			
+			// aapt resource value: 0x7f03007b
+			public const int Settings_Off = 2130903163;
+			
+			// aapt resource value: 0x7f03007c
+			public const int Settings_On = 2130903164;
+			
+			// aapt resource value: 0x7f03007d
+			public const int Share_Level_MB_Error = 2130903165;
+			
 			// aapt resource value: 0x7f03004c
 			public const int YES = 2130903116;
 			
@@ -219,11 +348,23 @@ namespace Crocs_World_Construction_Kit {
 			// aapt resource value: 0x7f030000
 			public const int auth_google_play_services_client_google_display_name = 2130903040;
 			
+			// aapt resource value: 0x7f03007e
+			public const int buttonOK = 2130903166;
+			
 			// aapt resource value: 0x7f03000d
 			public const int checkingfacebook = 2130903053;
 			
 			// aapt resource value: 0x7f030002
 			public const int common_google_play_services_unknown_issue = 2130903042;
+			
+			// aapt resource value: 0x7f03007f
+			public const int complete_level_cancel = 2130903167;
+			
+			// aapt resource value: 0x7f030080
+			public const int complete_level_ok = 2130903168;
+			
+			// aapt resource value: 0x7f030081
+			public const int complete_level_text = 2130903169;
 			
 			// aapt resource value: 0x7f030008
 			public const int create_calendar_message = 2130903048;
@@ -255,6 +396,9 @@ namespace Crocs_World_Construction_Kit {
 			// aapt resource value: 0x7f030006
 			public const int decline = 2130903046;
 			
+			// aapt resource value: 0x7f030082
+			public const int default_levelname = 2130903170;
+			
 			// aapt resource value: 0x7f030018
 			public const int enemieskilled = 2130903064;
 			
@@ -267,11 +411,23 @@ namespace Crocs_World_Construction_Kit {
 			// aapt resource value: 0x7f03001d
 			public const int gameover = 2130903069;
 			
+			// aapt resource value: 0x7f030083
+			public const int instTitle1 = 2130903171;
+			
+			// aapt resource value: 0x7f030084
+			public const int instTitle2 = 2130903172;
+			
+			// aapt resource value: 0x7f030085
+			public const int instTitle3 = 2130903173;
+			
 			// aapt resource value: 0x7f030020
 			public const int jewelscollected = 2130903072;
 			
 			// aapt resource value: 0x7f030021
 			public const int level = 2130903073;
+			
+			// aapt resource value: 0x7f030086
+			public const int level_name_publish_dialog_title = 2130903174;
 			
 			// aapt resource value: 0x7f030023
 			public const int levelcleared = 2130903075;
@@ -288,11 +444,26 @@ namespace Crocs_World_Construction_Kit {
 			// aapt resource value: 0x7f03002a
 			public const int maybelater = 2130903082;
 			
+			// aapt resource value: 0x7f030087
+			public const int mbButtonNo = 2130903175;
+			
+			// aapt resource value: 0x7f030088
+			public const int mbDeleteConfirm = 2130903176;
+			
+			// aapt resource value: 0x7f030089
+			public const int mbDeleteLevel = 2130903177;
+			
 			// aapt resource value: 0x7f03002c
 			public const int musicoff = 2130903084;
 			
 			// aapt resource value: 0x7f03002d
 			public const int musicon = 2130903085;
+			
+			// aapt resource value: 0x7f03008a
+			public const int newlevelname = 2130903178;
+			
+			// aapt resource value: 0x7f03008b
+			public const int nointernet = 2130903179;
 			
 			// aapt resource value: 0x7f030032
 			public const int nointernetconnection = 2130903090;
@@ -341,6 +512,12 @@ namespace Crocs_World_Construction_Kit {
 			
 			// aapt resource value: 0x7f030003
 			public const int store_picture_title = 2130903043;
+			
+			// aapt resource value: 0x7f03008c
+			public const int textInputLevelName = 2130903180;
+			
+			// aapt resource value: 0x7f03008d
+			public const int textInputMapID = 2130903181;
 			
 			// aapt resource value: 0x7f03004a
 			public const int wantroodie = 2130903114;
