@@ -302,7 +302,7 @@ namespace Crocs_World_Construction_Kit
 
 		void playSound(int number)
 		{
-			if (mSound && number > 0 && number < 11) {
+			if (mSound && number > 0 && number <= soundEffect.Length) {
 
 				soundEffect[number - 1].Play();
 			}

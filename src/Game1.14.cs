@@ -723,19 +723,13 @@ namespace Crocs_World_Construction_Kit
             save.levelGUID = new string[levelSelect.Length];
             save.levelUnlockedString = new string[levelSelect.Length];
             save.version = new int[levelSelect.Length];
-            int numberFound = 0;
             for (int i = 0; i < levelSelect.Length; i++)
             {
                 save.levelGUID[i] = levelSelect[i].guid;
                 save.levelName[i] = levelSelect[i].name;
                 save.levelUnlockedString[i] = levelSelect[i].levelUnlockedString;
                 save.version[i] = levelSelect[i].version;
-                // numberLevels is saved as the count of entries whose guid is longer than 10
-                // characters. This overrides the value copied at the top of the method.
-                if (levelSelect[i].guid.Length > 10)
-                    numberFound++;
             }
-            save.numberLevels = numberFound;
             save.ratingsTupel = new serializableDatatupel[ratingsTupel.Length];
             for (int i = 0; i < ratingsTupel.Length; i++)
             {
@@ -768,9 +762,7 @@ namespace Crocs_World_Construction_Kit
             
             try
             {
-                using (IsolatedStorageFile storage = IsolatedStorageFile.GetUserStoreForApplication())
-                {
-                    using (IsolatedStorageFileStream filestream = new IsolatedStorageFileStream("settings.xml", FileMode.Open, storage))
+                    using (FileStream filestream = new FileStream(FileSystem.Current.LocalStorage.Path + "/" + "settings.xml", FileMode.Open))
                     {
                         XmlSerializer serializer = new XmlSerializer(typeof(settingsData));
                         // DTD processing is prohibited while reading the settings XML.
@@ -779,7 +771,6 @@ namespace Crocs_World_Construction_Kit
                             save = (settingsData)serializer.Deserialize(reader);
                         }
                     }
-                }
 
                 mMusic = save.mMusic;
                 mSound = save.mSound;

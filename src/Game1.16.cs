@@ -92,7 +92,7 @@ namespace Crocs_World_Construction_Kit
                             // A vote count of 0 is raised to 1 so that the division cannot throw.
                             if (numvotes == 0)
                                 numvotes = 1;
-                            levelSelectOnline[i].rating = (int)((votes / numvotes) * 100);
+                            levelSelectOnline[i].rating = (int)(((float)votes / numvotes) * 100);
                             levelSelectOnline[i].version = Int32.Parse(values[(i * 5) + 4]);
                         }
                         // Rows are spaced 1.3 background heights apart. For example, with a height
@@ -325,16 +325,13 @@ namespace Crocs_World_Construction_Kit
 
                 try
                 {
-                    using (IsolatedStorageFile storage = IsolatedStorageFile.GetUserStoreForApplication())
-                    {
                         // FileMode.Create replaces the previous settings file. Any write error is
                         // swallowed, so the old file can be lost without notice.
-                        using (IsolatedStorageFileStream file_stream = new IsolatedStorageFileStream("settings.xml", FileMode.Create, storage))
+                        using (FileStream file_stream = new FileStream(PCLStorage.FileSystem.Current.LocalStorage.Path + "/" + "settings.xml", FileMode.Create))
                         {
                             XmlSerializer writer = new XmlSerializer(typeof(settingsData));
                             writer.Serialize(file_stream, data);
                         }
-                    }
                 }
                 catch (Exception) {}
             }
@@ -372,7 +369,7 @@ namespace Crocs_World_Construction_Kit
                 this.levelSelect[level - 1].version++;
                 string fileToBackup = "map" + level + ".png";
 
-                string myBucketName = "cwbtestbucket";
+                string myBucketName = "cwbtestbucketprod";
                 string s3DirectoryName = "";
                 string s3FileName = "map" + this.levelSelect[level - 1].guid + this.levelSelect[level - 1].version + ".png";
 

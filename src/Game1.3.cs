@@ -317,8 +317,8 @@ namespace Crocs_World_Construction_Kit
                             dragOffsetY = levelSelect[numberLevels].rect.Y - mCanvasHeight * 0.7f;
                         }
                     } else if ( menustate == 6 ) {
-                        if ( dragOffsetY >  (levelSelectOnline[levelSelectOnline.Length-2].rect.Y - mCanvasHeight * 0.7f) ) {
-                            dragOffsetY = levelSelectOnline[levelSelectOnline.Length-2].rect.Y - mCanvasHeight * 0.7f;
+                        if ( dragOffsetY >  (levelSelectOnline[levelSelectOnline.Length-1].rect.Y - mCanvasHeight * 0.7f) ) {
+                            dragOffsetY = levelSelectOnline[levelSelectOnline.Length-1].rect.Y - mCanvasHeight * 0.7f;
                         }
                     }
                     // Fling momentum: the offset moves by 20 times speed per second, and the speed
@@ -666,11 +666,9 @@ namespace Crocs_World_Construction_Kit
                     {
 
                         // Default animation: when animMirror is set it runs back and forth between
-                        // 0 and numberFrames - 1, otherwise it wraps to 0. The test is >
-                        // numberFrames, not >=, so the frame can briefly reach numberFrames
-                        // itself.
+                        // 0 and numberFrames - 1, otherwise it wraps to 0.
                         objects[i].animFrame = objects[i].animFrame + (float)(mDelta * objects[i].animDelta * (1f / objects[i].frameRate));
-                        if (objects[i].animFrame > objects[i].numberFrames)
+                        if (objects[i].animFrame >= objects[i].numberFrames)
                         {
                             if (objects[i].animMirror == true)
                             {

@@ -81,10 +81,11 @@ namespace Crocs_World_Construction_Kit
     }
 
    });
-   // Cancel changes nothing, and any search flag that was set stays set.
+   // Cancel changes no text; it closes whichever search box was open.
    builder.SetNegativeButton("Cancel", (senderAlert, args) =>
    {
-
+    searchBoxMapIDOpen = false;
+    searchBoxNameInputOpen = false;
    });
 
 

@@ -251,7 +251,7 @@ namespace Crocs_World_Construction_Kit
 						// Minimap tap: the tap is turned into a centred view offset. For example,
 						// with rectMap.Width 500 and mapWidth 100 the factor is 5 pixels per tile,
 						// so a tap 250 px from the left goes to tile 50.
-						float mapTileFactor = rectMap.Width / mapWidth;
+						float mapTileFactor = (float)rectMap.Width / mapWidth;
 						offsetX = (myArrayTouchX[0] - rectMap.X) * tileWidthNew / mapTileFactor - (mCanvasWidth * 0.5f);
 						offsetY = (mapHeight - ((myArrayTouchY[0] - rectMap.Y) / mapTileFactor)) * tileWidthNew - (mCanvasHeight * 0.5f);
 						if (offsetX > mapWidth * tileWidthNew - mCanvasWidth) {

@@ -294,6 +294,8 @@ namespace Crocs_World_Construction_Kit
 			for (int i = number; i < numberLevels; i++) {
 				levelSelect [i-1].name = levelSelect [i].name;
 				levelSelect [i-1].guid = levelSelect [i].guid;
+				levelSelect [i-1].version = levelSelect [i].version;
+				levelSelect [i-1].levelUnlockedString = levelSelect [i].levelUnlockedString;
 				// A missing file or failed rename only skips that step; the loop goes on with the
 				// remaining levels.
 				try {

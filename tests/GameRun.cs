@@ -1,0 +1,122 @@
+using System;
+using System.IO;
+using System.Reflection;
+using Crocs_World_Construction_Kit;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input.Touch;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tests
+{
+    /// <summary>
+    /// Starts Game1 as Activity1.OnCreate does (a new Game1 with the activity as mainActivity),
+    /// but drives it one frame at a time instead of Run's endless loop. Local storage goes to a
+    /// fresh folder unless one is given, so a second run can see what the first one saved.
+    /// </summary>
+    sealed class GameRun : IDisposable
+    {
+        public readonly Activity1 Activity = new Activity1();
+        public readonly Game1 Game;
+        public readonly string DataHome;
+
+        public GameRun(string dataHome = null)
+        {
+            DataHome = dataHome ?? Path.Combine(Path.GetTempPath(), "cwck-tests-" + Guid.NewGuid().ToString("N"));
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", DataHome);
+            Game = new Game1();
+            Game.mainActivity = Activity;
+            Game.RunOneFrame();
+        }
+
+        public string StoragePath
+        {
+            get { return PCLStorage.FileSystem.Current.LocalStorage.Path; }
+        }
+
+        public void Frames(int count)
+        {
+            for (int i = 0; i < count; i++)
+            {
+                Game.RunOneFrame();
+            }
+        }
+
+        /// <summary>Runs frames until the condition holds; fails after the given seconds.</summary>
+        public void Until(Func<bool> condition, double seconds = 10)
+        {
+            DateTime end = DateTime.Now.AddSeconds(seconds);
+            while (!condition())
+            {
+                Assert.True(DateTime.Now < end, "timed out");
+                Game.RunOneFrame();
+            }
+        }
+
+        /// <summary>Runs through the logo to the main menu.</summary>
+        public void ToMainMenu()
+        {
+            Until(() => Get<int>("gamestate") == 0);
+            Frames(2);
+        }
+
+        public T Get<T>(string name)
+        {
+            return (T)Field(name).GetValue(Game);
+        }
+
+        public void Set(string name, object value)
+        {
+            Field(name).SetValue(Game, value);
+        }
+
+        public object Call(string name, params object[] args)
+        {
+            MethodInfo method = typeof(Game1).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+            return method.Invoke(Game, args);
+        }
+
+        public static object Member(object target, string name)
+        {
+            FieldInfo field = target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+            return field.GetValue(target);
+        }
+
+        FieldInfo Field(string name)
+        {
+            return typeof(Game1).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+        }
+
+        /// <summary>A finger touching the screen at the point for one frame, then lifting.</summary>
+        public void Tap(Point point)
+        {
+            Touch(TouchLocationState.Pressed, point);
+            Frames(1);
+            Touch(TouchLocationState.Released, point);
+            Frames(2);
+        }
+
+        public void Tap(Rectangle rect)
+        {
+            Tap(rect.Center);
+        }
+
+        static int touchId = 1;
+
+        public void Touch(TouchLocationState state, Point point)
+        {
+            if (state == TouchLocationState.Pressed)
+            {
+                touchId++;
+            }
+            typeof(TouchPanel).GetMethod("AddEvent", BindingFlags.Static | BindingFlags.NonPublic)
+                .Invoke(null, new object[] { touchId, state, new Vector2(point.X, point.Y) });
+        }
+
+        public void Dispose()
+        {
+            Game.Dispose();
+        }
+    }
+}

@@ -1,0 +1,42 @@
+using System;
+using Crocs_World_Construction_Kit;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
+using Xunit;
+
+namespace Tests
+{
+    public class StartTests
+    {
+        [Fact]
+        public void StartsThroughTheLogoToTheMainMenuWithItsLabels()
+        {
+            using (GameRun run = new GameRun())
+            {
+                run.ToMainMenu();
+                Assert.Equal(0, run.Get<int>("menustate"));
+                var loader = run.Get<Android.Content.Res.Resources>("loader");
+                Assert.Equal("Create level", loader.GetText(Resource.String.Main_Create_Level));
+
+                // the label is drawn in white near the bottom of the first button
+                run.Call("Draw", new GameTime(TimeSpan.FromSeconds(10), TimeSpan.FromMilliseconds(16)));
+                GraphicsDevice device = run.Game.GraphicsDevice;
+                Color[] pixels = new Color[device.PresentationParameters.BackBufferWidth * device.PresentationParameters.BackBufferHeight];
+                device.GetBackBufferData(pixels);
+                Rectangle button = run.Get<Rectangle[]>("rectButton")[0];
+                int white = 0;
+                for (int y = button.Y + button.Height * 3 / 4; y < button.Bottom; y++)
+                {
+                    for (int x = button.X; x < button.Right; x++)
+                    {
+                        if (pixels[y * device.PresentationParameters.BackBufferWidth + x] == Color.White)
+                        {
+                            white++;
+                        }
+                    }
+                }
+                Assert.True(white > 20, "no label drawn: " + white);
+            }
+        }
+    }
+}
