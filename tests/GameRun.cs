@@ -110,13 +110,14 @@ namespace Tests
             {
                 touchId++;
             }
-            typeof(TouchPanel).GetMethod("AddEvent", BindingFlags.Static | BindingFlags.NonPublic)
+            typeof(TouchPanel).GetMethod("AddEvent", BindingFlags.Static | BindingFlags.NonPublic, new[] { typeof(int), typeof(TouchLocationState), typeof(Vector2) })
                 .Invoke(null, new object[] { touchId, state, new Vector2(point.X, point.Y) });
         }
 
+        // The game is left undisposed: MonoGame's Dispose shuts OpenAL down for the whole
+        // process, and the next test's game could then load no sound.
         public void Dispose()
         {
-            Game.Dispose();
         }
     }
 }

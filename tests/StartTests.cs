@@ -2,6 +2,7 @@ using System;
 using Crocs_World_Construction_Kit;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Media;
 using Xunit;
 
 namespace Tests
@@ -36,6 +37,32 @@ namespace Tests
                     }
                 }
                 Assert.True(white > 20, "no label drawn: " + white);
+            }
+        }
+
+        [Fact]
+        public void SettingsTogglesSwitchSoundAndMusicAndAreSaved()
+        {
+            using (GameRun run = new GameRun())
+            {
+                run.ToMainMenu();
+                Assert.Equal(MediaState.Playing, MediaPlayer.State);
+                run.Tap(run.Get<Rectangle[]>("rectButton")[3]);
+                Assert.Equal(2, run.Get<int>("menustate"));
+
+                run.Tap(run.Get<Rectangle[]>("rectButton")[0]);
+                run.Tap(run.Get<Rectangle[]>("rectButton")[1]);
+                Assert.False(run.Get<bool>("mSound"));
+                Assert.False(run.Get<bool>("mMusic"));
+                Assert.NotEqual(MediaState.Playing, MediaPlayer.State);
+                Assert.Same(run.Get<Texture2D>("mSpriteGUIButtonOff"), run.Get<Texture2D[]>("mSpriteMenuButtons")[0]);
+                run.Until(() => System.IO.File.Exists(run.StoragePath + "/settings.xml") && System.IO.File.ReadAllText(run.StoragePath + "/settings.xml").Contains("<mMusic>false</mMusic>"));
+
+                run.Tap(run.Get<Rectangle[]>("rectButton")[1]);
+                Assert.True(run.Get<bool>("mMusic"));
+                Assert.Equal(MediaState.Playing, MediaPlayer.State);
+                run.Tap(run.Get<Rectangle[]>("rectButton")[2]);
+                Assert.Equal(0, run.Get<int>("menustate"));
             }
         }
     }
