@@ -666,22 +666,21 @@ namespace Crocs_World_Construction_Kit
 										setEditorGID (tileX, tileY, 1, editorSelectedTile);
 										processGamefield ();
 										editorCreateObjects ();
-									} else if ((editorObject [editorSelectedTileIndex].info == 3) && (validPositionForHinge (tileX - 3, tileY)) && (validPositionForHinge (tileX, tileY))) {
+									} else if ((editorObject [editorSelectedTileIndex].info == 3) && (validPositionForHinge (tileX, tileY - 2)) && (validPositionForHinge (tileX, tileY))) {
 										setEditorGID (tileX, tileY, 1, editorSelectedTile);
 										setEditorGID (tileX, tileY - 2, 1, const_IDHinge);
 										processGamefield ();
 										editorCreateObjects ();
 									}
-									// This is a separate if, so for info 2 and 3 the else branch
-									// writes the tile again; for info 4, default rope data of
-									// length 4, direction 1 and angle 0 is set.
-									if (editorObject [editorSelectedTileIndex].info == 4) {
+									// For info 4, default rope data of length 4, direction 1 and
+									// angle 0 is set. A spikeball is never written without its hinge.
+									else if (editorObject [editorSelectedTileIndex].info == 4) {
 										setEditorGID (tileX, tileY, 1, editorSelectedTile);
 										layerObjectData [tileX, tileY].length = 4;
 										layerObjectData [tileX, tileY].direction = 1;
 										layerObjectData [tileX, tileY].degrees = 0;
 										editorCreateObjects ();
-									} else {
+									} else if (editorObject [editorSelectedTileIndex].info == 0) {
 										setEditorGID (tileX, tileY, 1, editorSelectedTile);
 										editorCreateObjects ();
 									}
