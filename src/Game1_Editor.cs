@@ -146,12 +146,13 @@ namespace Crocs_World_Construction_Kit
 					else if (gid == const_IDCroc)
 					{
 						// The start marker creates no object. It places both the editor image and
-						// the live player, half a tile left of the marker column.
-						editorImagePlayer.positionx = x - 0.5f;
+						// the live player on the marker column, where the save wrote it, and is
+						// cleared from the editor grid, so a save writes the one start again.
+						editorImagePlayer.positionx = x;
 						editorImagePlayer.positiony = mapHeight - y - 1;
 						imagePlayer.positionx = editorImagePlayer.positionx;
 						imagePlayer.positiony = editorImagePlayer.positiony;
-						setTileGID(x, y, 1, 0);
+						setEditorGID(x, y, 1, 0);
 					}
 					else if (gid == const_IDSpikeball)
 					{
