@@ -407,13 +407,13 @@ namespace Crocs_World_Construction_Kit
 							sourceRectangle3.Y = y;
 							if (tileGID == const_IDWater || (tileGID >= const_firstWater && tileGID <= const_lastWater))
 							{
-								spriteBatch.Draw(mSpriteTiles[0], new Rectangle((int)(ix * actualScale - offsetX % actualScale), (int)(iy * actualScale - (actualScale - offsetY % actualScale)), (int)actualScale, (int)actualScale), sourceRectangle3, wc);
+								spriteBatch.Draw(mSpriteTiles[0], new Rectangle((int)(((int)xOffsetWork) + ix * actualScale), (int)(((int)yOffsetWork) + iy * actualScale - (actualScale)), (int)actualScale, (int)actualScale), sourceRectangle3, wc);
 							}
 							else
 							{
 								// The extra pixel on width and height covers gaps left when
 								// fractional tile positions are truncated.
-								spriteBatch.Draw(mSpriteTiles[0], new Rectangle((int)(((int)xOffsetWork) + ix * actualScale), (int)(((int)yOffsetWork) + iy * actualScale), (int)actualScale + 1, (int)actualScale + 1), sourceRectangle3, Color.White);
+								spriteBatch.Draw(mSpriteTiles[0], new Rectangle((int)(((int)xOffsetWork) + ix * actualScale), (int)(((int)yOffsetWork) + iy * actualScale - (actualScale)), (int)actualScale + 1, (int)actualScale + 1), sourceRectangle3, Color.White);
 							}
 
 						}
@@ -428,7 +428,7 @@ namespace Crocs_World_Construction_Kit
 							int y = ((tileGID - 1) / (decorationWidth / 128)) * 128;
 							sourceRectangle3.X = x;
 							sourceRectangle3.Y = y;
-							spriteBatch.Draw(mSpriteTiles[1], new Rectangle((int)(((int)xOffsetWork) + ix * actualScale), (int)(((int)yOffsetWork) + iy * actualScale), (int)actualScale + 1, (int)actualScale + 1), sourceRectangle3, Color.White);
+							spriteBatch.Draw(mSpriteTiles[1], new Rectangle((int)(((int)xOffsetWork) + ix * actualScale), (int)(((int)yOffsetWork) + iy * actualScale - (actualScale)), (int)actualScale + 1, (int)actualScale + 1), sourceRectangle3, Color.White);
 						
 						}
 
@@ -445,8 +445,7 @@ namespace Crocs_World_Construction_Kit
 							sourceRectangle3.Y = y;
 							Color color = Color.White;
 								
-							// The game layer is drawn one tile higher than the other layers here.
-							// This keeps it in step with the iy - 1 lookup above.
+							// Every layer is drawn one tile higher, in step with the iy - 1 lookup.
 							spriteBatch.Draw(mSpriteTiles[0], new Rectangle((int)(((int)xOffsetWork) + ix * actualScale), (int)(((int)yOffsetWork) + iy * actualScale - (actualScale)), (int)actualScale + 1, (int)actualScale + 1), sourceRectangle3, color);
 						}
 
@@ -552,7 +551,7 @@ namespace Crocs_World_Construction_Kit
 									}
 
 									double posXWork = objects[i].positionx * (float)actualScale + ((float)actualScale) * 0.5f;
-									double posYWork = (float)actualScale * mapHeight - objects[i].positiony * (float)actualScale - ((float)actualScale) * 0.5f + offsetY;
+									double posYWork = (float)actualScale * mapHeight - objects[i].positiony * (float)actualScale - ((float)actualScale) * 0.5f;
 
 									if (objectGroup == 3)
 									{
