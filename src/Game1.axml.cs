@@ -290,7 +290,10 @@ namespace Crocs_World_Construction_Kit
 		async void removeLevel(int number) {
 			// Shifts every later level down one slot. Slot i-1 takes the name and guid of slot i,
 			// and level(i+1).map / map(i+1).png are renamed to level(i) / map(i). Number is
-			// 1-based, so removing level 2 of 4 moves 3 to 2 and 4 to 3.
+			// 1-based, so removing level 2 of 4 moves 3 to 2 and 4 to 3. The removed level's files
+			// go first, so a later level without files does not inherit them.
+			try { await (await PCLStorage.FileSystem.Current.LocalStorage.GetFileAsync("level" + number + ".map")).DeleteAsync(); } catch (Exception) {}
+			try { await (await PCLStorage.FileSystem.Current.LocalStorage.GetFileAsync("map" + number + ".png")).DeleteAsync(); } catch (Exception) {}
 			for (int i = number; i < numberLevels; i++) {
 				levelSelect [i-1].name = levelSelect [i].name;
 				levelSelect [i-1].guid = levelSelect [i].guid;
