@@ -25,6 +25,9 @@ namespace Tests
         {
             DataHome = dataHome ?? Path.Combine(Path.GetTempPath(), "cwck-tests-" + Guid.NewGuid().ToString("N"));
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", DataHome);
+            // A disposed Game shuts OpenAL down; the next Game in this process needs it back.
+            typeof(Microsoft.Xna.Framework.Audio.SoundEffect).Assembly.GetType("Microsoft.Xna.Framework.Audio.OpenALSoundController")
+                .GetMethod("EnsureInitialized", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Invoke(null, null);
             Game = new Game1();
             Game.mainActivity = Activity;
             Game.RunOneFrame();
@@ -110,7 +113,7 @@ namespace Tests
             {
                 touchId++;
             }
-            typeof(TouchPanel).GetMethod("AddEvent", BindingFlags.Static | BindingFlags.NonPublic)
+            typeof(TouchPanel).GetMethod("AddEvent", BindingFlags.Static | BindingFlags.NonPublic, null, new[] { typeof(int), typeof(TouchLocationState), typeof(Vector2) }, null)
                 .Invoke(null, new object[] { touchId, state, new Vector2(point.X, point.Y) });
         }
 
