@@ -22,6 +22,17 @@ namespace Tests
             return ((Array)run.Get<object>("levelSelect")).GetValue(i);
         }
 
+        /// <summary>A list tap counts only if release follows press within 0.33 s of game time;
+        /// a slow software-rendered frame can stretch that, so the tap is repeated until done.</summary>
+        static void ListTap(GameRun run, string rect, int row, Func<bool> done)
+        {
+            run.Until(() =>
+            {
+                run.Tap((Rectangle)Invoke(Row(run, row), rect, run.Get<float>("dragOffsetY")));
+                return done();
+            });
+        }
+
         /// <summary>Main menu, a new level in the list, and its editor open.</summary>
         static void OpenNewLevelInEditor(GameRun run, int level)
         {
@@ -141,12 +152,10 @@ namespace Tests
                 run.ToMainMenu();
                 run.Set("menustate", 3);
                 run.Call("loadLevelSelectScreen");
-                run.Frames(2);
-                run.Tap((Rectangle)Invoke(Row(run, 0), "getRect", run.Get<float>("dragOffsetY")));   // create new level
-                Assert.Equal(1, run.Get<int>("numberLevels"));
+                run.Frames(10);
+                ListTap(run, "getRect", 0, () => run.Get<int>("numberLevels") == 1);          // create new level
                 Console.SetIn(new StringReader("My first level\n"));
-                run.Tap((Rectangle)Invoke(Row(run, 0), "getRectTextEdit", run.Get<float>("dragOffsetY")));
-                run.Until(() => (string)GameRun.Member(Row(run, 0), "name") == "My first level");
+                ListTap(run, "getRectTextEdit", 0, () => (string)GameRun.Member(Row(run, 0), "name") == "My first level");
                 run.Set("menustate", 2);
                 run.Frames(2);
                 run.Tap(run.Get<Rectangle[]>("rectButton")[0]);                      // sound off
@@ -193,9 +202,7 @@ namespace Tests
                 run.Set("gamestate", 0);
                 run.Set("menustate", 3);
                 run.Call("loadLevelSelectScreen");
-                run.Frames(2);
-                run.Tap((Rectangle)Invoke(Row(run, 0), "getRectDelete", run.Get<float>("dragOffsetY")));
-                Assert.Equal(1, run.Get<int>("showMessageBox"));
+                ListTap(run, "getRectDelete", 0, () => run.Get<int>("showMessageBox") == 1);
                 run.Tap(run.Get<Rectangle[]>("rectButton")[0]);
                 run.Until(() => run.Get<int>("numberLevels") == 2 && !File.Exists(Path.Combine(storage, "level3.map")));
 
