@@ -3,6 +3,7 @@ using System.IO;
 using System.Reflection;
 using Crocs_World_Construction_Kit;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Input.Touch;
 using Xunit;
 
@@ -25,6 +26,10 @@ namespace Tests
         {
             DataHome = dataHome ?? Path.Combine(Path.GetTempPath(), "cwck-tests-" + Guid.NewGuid().ToString("N"));
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", DataHome);
+            // A disposed game shuts OpenAL down but leaves SoundEffect's state "initialized", so
+            // the next game's sounds would bind to no device; this lets them initialize again.
+            FieldInfo sound = typeof(SoundEffect).GetField("_systemState", BindingFlags.Static | BindingFlags.NonPublic);
+            sound.SetValue(null, Enum.ToObject(sound.FieldType, 0));
             Game = new Game1();
             Game.mainActivity = Activity;
             Game.RunOneFrame();
@@ -39,8 +44,21 @@ namespace Tests
         {
             for (int i = 0; i < count; i++)
             {
-                Game.RunOneFrame();
+                Frame();
             }
+        }
+
+        static readonly MethodInfo runUIThreadQueue = typeof(Game).Assembly.GetType("Microsoft.Xna.Framework.Threading")
+            .GetMethod("Run", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public);
+
+        /// <summary>
+        /// One pass of the desktop run loop: a frame, then the graphics work other threads queued
+        /// for this one (a texture made after an await, e.g. a downloaded thumbnail, waits there).
+        /// </summary>
+        void Frame()
+        {
+            Game.RunOneFrame();
+            runUIThreadQueue.Invoke(null, null);
         }
 
         /// <summary>Runs frames until the condition holds; fails after the given seconds.</summary>
@@ -50,7 +68,7 @@ namespace Tests
             while (!condition())
             {
                 Assert.True(DateTime.Now < end, "timed out");
-                Game.RunOneFrame();
+                Frame();
             }
         }
 
@@ -110,7 +128,7 @@ namespace Tests
             {
                 touchId++;
             }
-            typeof(TouchPanel).GetMethod("AddEvent", BindingFlags.Static | BindingFlags.NonPublic)
+            typeof(TouchPanel).GetMethod("AddEvent", BindingFlags.Static | BindingFlags.NonPublic, null, new[] { typeof(int), typeof(TouchLocationState), typeof(Vector2) }, null)
                 .Invoke(null, new object[] { touchId, state, new Vector2(point.X, point.Y) });
         }
 
