@@ -311,8 +311,8 @@ namespace Crocs_World_Construction_Kit
 
                     if ( menustate == 3 ) {
                         // Stops scrolling once the last entry, levelSelect[numberLevels], is 70%
-                        // of the way down the screen; the online list uses its next-to-last entry
-                        // for this.
+                        // of the way down the screen; the online list does the same with its last
+                        // entry, the next-page button.
                         if ( dragOffsetY >  (levelSelect[numberLevels].rect.Y - mCanvasHeight * 0.7f) ) {
                             dragOffsetY = levelSelect[numberLevels].rect.Y - mCanvasHeight * 0.7f;
                         }
