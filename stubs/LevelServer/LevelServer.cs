@@ -52,13 +52,6 @@ namespace LevelServerStub
         {
             get { return Votes.Count == 0 ? 0 : (double)VoteSum / Votes.Count; }
         }
-
-        public LevelRecord Clone()
-        {
-            LevelRecord copy = (LevelRecord)MemberwiseClone();
-            copy.Votes = new Dictionary<string, int>(Votes);
-            return copy;
-        }
     }
 
     public class StoredObject
@@ -121,11 +114,6 @@ namespace LevelServerStub
             Task.Run(Serve);
         }
 
-        public static LevelServer Start(int port = 0, string dataFolder = null)
-        {
-            return new LevelServer(port, dataFolder);
-        }
-
         public static int FreePort()
         {
             TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
@@ -145,29 +133,6 @@ namespace LevelServerStub
             {
             }
         }
-
-        #region Helpers for tests
-        public LevelRecord[] GetLevels()
-        {
-            lock (sync)
-                return state.Levels.Select(l => l.Clone()).ToArray();
-        }
-
-        public byte[] GetObject(string bucket, string key)
-        {
-            lock (sync)
-            {
-                StoredObject o = FindObject(bucket, key);
-                return o == null ? null : (byte[])o.Data.Clone();
-            }
-        }
-
-        public string PutObject(string bucket, string key, byte[] data, string contentType = "application/octet-stream")
-        {
-            lock (sync)
-                return StoreObject(bucket, key, data, contentType).ETag;
-        }
-        #endregion
 
         #region HTTP
         private class Reply
@@ -457,23 +422,6 @@ namespace LevelServerStub
                     reply.Length = o.Data.Length;
                 return reply;
             }
-            if (method == "DELETE")
-            {
-                lock (sync)
-                {
-                    StoredObject o = FindObject(bucket, key);
-                    if (o != null)
-                    {
-                        state.Objects.Remove(o);
-                        if (DataFolder != null)
-                            File.Delete(Path.Combine(DataFolder, "objects", o.File));
-                        Save();
-                    }
-                }
-                Reply deleted = new Reply();
-                deleted.Status = 204;
-                return deleted;
-            }
             return S3Error(405, "MethodNotAllowed", "The specified method is not allowed against this resource.", bucket, key);
         }
 
@@ -491,34 +439,12 @@ namespace LevelServerStub
             return text.Replace("&", "&amp;").Replace("<", "&lt;").Replace(">", "&gt;");
         }
 
-        /// <summary>The body as sent (Content-Length or chunked), with aws-chunked framing removed.</summary>
+        /// <summary>The body as sent: AWSSDK.S3 3.7.304.1 sends a plain body, not aws-chunked.</summary>
         private static byte[] ReadBody(HttpListenerRequest request)
         {
             MemoryStream body = new MemoryStream();
             request.InputStream.CopyTo(body);
-            byte[] data = body.ToArray();
-            string sha = request.Headers["x-amz-content-sha256"] ?? "";
-            string encoding = request.Headers["Content-Encoding"] ?? "";
-            if (!sha.StartsWith("STREAMING-", StringComparison.OrdinalIgnoreCase) && !encoding.Contains("aws-chunked", StringComparison.OrdinalIgnoreCase))
-                return data;
-            // Each chunk is "hex-size[;chunk-signature=...]\r\n" + data + "\r\n"; size 0 ends it
-            // (trailers after it are ignored).
-            MemoryStream decoded = new MemoryStream();
-            int pos = 0;
-            while (pos < data.Length)
-            {
-                int end = pos;
-                while (end + 1 < data.Length && !(data[end] == '\r' && data[end + 1] == '\n'))
-                    end++;
-                string header = Encoding.ASCII.GetString(data, pos, end - pos);
-                int size = Convert.ToInt32(header.Split(';')[0].Trim(), 16);
-                pos = end + 2;
-                if (size == 0)
-                    break;
-                decoded.Write(data, pos, size);
-                pos += size + 2;
-            }
-            return decoded.ToArray();
+            return body.ToArray();
         }
 
         private StoredObject FindObject(string bucket, string key)
