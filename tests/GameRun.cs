@@ -42,8 +42,21 @@ namespace Tests
         {
             for (int i = 0; i < count; i++)
             {
-                Game.RunOneFrame();
+                Frame();
             }
+        }
+
+        static readonly MethodInfo runUIThreadQueue = typeof(Game).Assembly.GetType("Microsoft.Xna.Framework.Threading")
+            .GetMethod("Run", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public);
+
+        /// <summary>
+        /// One pass of the desktop run loop: a frame, then the graphics work other threads queued
+        /// for this one (a texture made after an await, e.g. a downloaded thumbnail, waits there).
+        /// </summary>
+        void Frame()
+        {
+            Game.RunOneFrame();
+            runUIThreadQueue.Invoke(null, null);
         }
 
         /// <summary>Runs frames until the condition holds; fails after the given seconds.</summary>
@@ -53,7 +66,7 @@ namespace Tests
             while (!condition())
             {
                 Assert.True(DateTime.Now < end, "timed out");
-                Game.RunOneFrame();
+                Frame();
             }
         }
 
