@@ -104,6 +104,50 @@ namespace Tests
             return typeof(Game1).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
         }
 
+        /// <summary>Entry i of one of the game's row lists (levelSelect, levelSelectOnline).</summary>
+        public object Row(string list, int i)
+        {
+            return ((Array)Get<object>(list)).GetValue(i);
+        }
+
+        /// <summary>A row's button rectangle on screen, through the row's own getter.</summary>
+        public Rectangle RowRect(object row, string getter)
+        {
+            return (Rectangle)row.GetType().GetMethod(getter).Invoke(row, new object[] { Get<float>("dragOffsetY") });
+        }
+
+        /// <summary>
+        /// A tap on a button of a list row, after a frame that lets the list settle its scroll.
+        /// A list counts a release as a tap only within 0.33 s of the press, and one frame under
+        /// Xvfb can take longer, so the press is made to look fresh.
+        /// </summary>
+        public void ListTap(object row, string getter)
+        {
+            Frames(1);
+            Rectangle rect = RowRect(row, getter);
+            Touch(TouchLocationState.Pressed, rect.Center);
+            Frames(1);
+            Set("dragTime", 0f);
+            Touch(TouchLocationState.Released, rect.Center);
+            Frames(2);
+        }
+
+        /// <summary>
+        /// Writes level{slot}.map in the editor's map format, with the given ground and object
+        /// layer and empty other layers, and a small thumbnail map{slot}.png.
+        /// </summary>
+        public void WriteLevel(int slot, int width, int height, byte[] layer1)
+        {
+            string empty = Convert.ToBase64String(new byte[width * height]);
+            string layer = "<layer name=\"{0}\" width=\"" + width + "\" height=\"" + height + "\"><data encoding=\"base64\">{1}</data></layer>";
+            File.WriteAllText(Path.Combine(StoragePath, "level" + slot + ".map"), "<?xml version=\"1.0\" encoding=\"utf-8\"?><map version=\"3\" world=\"1\" orientation=\"orthogonal\" renderorder=\"right-down\" width=\"" + width + "\" height=\"" + height + "\" tilewidth=\"128\" tileheight=\"128\">"
+                + string.Format(layer, "Decoration", empty) + string.Format(layer, "Ebene2", empty)
+                + string.Format(layer, "Ebene1", Convert.ToBase64String(layer1)) + string.Format(layer, "Platform", empty) + "</map>");
+            using (Microsoft.Xna.Framework.Graphics.Texture2D thumbnail = new Microsoft.Xna.Framework.Graphics.Texture2D(Game.GraphicsDevice, width, 6))
+            using (FileStream png = File.Create(Path.Combine(StoragePath, "map" + slot + ".png")))
+                thumbnail.SaveAsPng(png, width, 6);
+        }
+
         /// <summary>A finger touching the screen at the point for one frame, then lifting.</summary>
         public void Tap(Point point)
         {

@@ -27,10 +27,7 @@ namespace Tests
             layer[2 + 11 * W] = Croc;
             for (int i = 0; i < xRowGid.Length; i += 3)
                 layer[xRowGid[i] + xRowGid[i + 1] * W] = (byte)xRowGid[i + 2];
-            string empty = Convert.ToBase64String(new byte[W * H]);
-            string Layer(string name, string data) => "<layer name=\"" + name + "\" width=\"" + W + "\" height=\"" + H + "\"><data encoding=\"base64\">" + data + "</data></layer>";
-            File.WriteAllText(Path.Combine(run.StoragePath, "level1.map"), "<?xml version=\"1.0\" encoding=\"utf-8\"?><map version=\"3\" world=\"1\" orientation=\"orthogonal\" renderorder=\"right-down\" width=\"" + W + "\" height=\"" + H + "\" tilewidth=\"128\" tileheight=\"128\">"
-                + Layer("Decoration", empty) + Layer("Ebene2", empty) + Layer("Ebene1", Convert.ToBase64String(layer)) + Layer("Platform", empty) + "</map>");
+            run.WriteLevel(1, W, H, layer);
         }
 
         static T Await<T>(GameRun run, Task<T> task)
@@ -47,18 +44,12 @@ namespace Tests
             run.ToMainMenu();
             run.Call("addNewLevel");
             WriteLevel(run, xRowGid);
-            using (FileStream png = File.Create(Path.Combine(run.StoragePath, "map1.png")))
-                new Texture2D(run.Game.GraphicsDevice, 8, 4).SaveAsPng(png, 8, 4);
             run.Set("menustate", 3);
             run.Call("loadLevelSelectScreen");
             object row = run.Get<Array>("levelSelect").GetValue(0);
             run.Until(() => !(bool)GameRun.Member(row, "uninitialized") && GameRun.Member(row, "mapTexture") != null);
-            // a slow frame can turn a tap into a drag, so tap until the level runs
-            run.Until(() =>
-            {
-                run.Tap((Rectangle)row.GetType().GetMethod("getRectPlay").Invoke(row, new object[] { run.Get<float>("dragOffsetY") }));
-                return run.Get<int>("gamestate") == 1;
-            });
+            run.ListTap(row, "getRectPlay");
+            run.Until(() => run.Get<int>("gamestate") == 1);
             return run;
         }
 

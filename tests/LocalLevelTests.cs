@@ -19,18 +19,13 @@ namespace Tests
 
         static object Row(GameRun run, int i)
         {
-            return ((Array)run.Get<object>("levelSelect")).GetValue(i);
+            return run.Row("levelSelect", i);
         }
 
-        /// <summary>A list tap counts only if release follows press within 0.33 s of game time;
-        /// a slow software-rendered frame can stretch that, so the tap is repeated until done.</summary>
         static void ListTap(GameRun run, string rect, int row, Func<bool> done)
         {
-            run.Until(() =>
-            {
-                run.Tap((Rectangle)Invoke(Row(run, row), rect, run.Get<float>("dragOffsetY")));
-                return done();
-            });
+            run.ListTap(Row(run, row), rect);
+            run.Until(done);
         }
 
         /// <summary>Main menu, a new level in the list, and its editor open.</summary>

@@ -34,55 +34,14 @@ namespace Tests
                 return http.GetStringAsync(server.Url + path).Result;
         }
 
-        static object Row(GameRun run, string list, int i)
-        {
-            return ((Array)run.Get<object>(list)).GetValue(i);
-        }
-
         static T Of<T>(object row, string field)
         {
             return (T)GameRun.Member(row, field);
         }
 
-        /// <summary>A row's button rectangle on screen, through the row's own getter.</summary>
-        static Rectangle On(GameRun run, object row, string getter)
-        {
-            return (Rectangle)row.GetType().GetMethod(getter).Invoke(row, new object[] { run.Get<float>("dragOffsetY") });
-        }
-
-        /// <summary>
-        /// A tap on a list row. A list counts a release as a tap only within 0.33 s of the press,
-        /// and one frame under Xvfb can take longer, so the press is made to look fresh.
-        /// </summary>
-        static void ListTap(GameRun run, Rectangle rect)
-        {
-            run.Touch(TouchLocationState.Pressed, rect.Center);
-            run.Frames(1);
-            run.Set("dragTime", 0f);
-            run.Touch(TouchLocationState.Released, rect.Center);
-            run.Frames(2);
-        }
-
         static void Answer(string line)
         {
             Console.SetIn(new StringReader(line + "\n"));
-        }
-
-        /// <summary>A 30 x 30 map with two rows of ground and the croc at column 2.</summary>
-        static string MapXml()
-        {
-            byte[] ground = new byte[30 * 30];
-            for (int x = 0; x < 30; x++)
-            {
-                ground[x + 28 * 30] = 2;
-                ground[x + 29 * 30] = 2;
-            }
-            ground[2 + 27 * 30] = 46;
-            string empty = Convert.ToBase64String(new byte[30 * 30]);
-            string layer = "<layer name=\"{0}\" width=\"30\" height=\"30\"><data encoding=\"base64\">{1}</data></layer>";
-            return "<?xml version=\"1.0\" encoding=\"utf-8\"?><map version=\"3\" world=\"1\" orientation=\"orthogonal\" renderorder=\"right-down\" width=\"30\" height=\"30\" tilewidth=\"128\" tileheight=\"128\">"
-                + string.Format(layer, "Decoration", empty) + string.Format(layer, "Ebene2", empty)
-                + string.Format(layer, "Ebene1", Convert.ToBase64String(ground)) + string.Format(layer, "Platform", empty) + "</map>";
         }
 
         /// <summary>
@@ -94,17 +53,22 @@ namespace Tests
             run.Set("menustate", 3);
             run.Call("addNewLevel");
             int i = run.Get<int>("numberLevels") - 1;
-            File.WriteAllText(Path.Combine(run.StoragePath, "level" + (i + 1) + ".map"), MapXml());
-            using (Texture2D thumbnail = new Texture2D(run.Game.GraphicsDevice, 30, 6))
-            using (FileStream png = File.Create(Path.Combine(run.StoragePath, "map" + (i + 1) + ".png")))
-                thumbnail.SaveAsPng(png, 30, 6);
+            // a 30 x 30 map with two rows of ground and the croc at column 2
+            byte[] ground = new byte[30 * 30];
+            for (int x = 0; x < 30; x++)
+            {
+                ground[x + 28 * 30] = 2;
+                ground[x + 29 * 30] = 2;
+            }
+            ground[2 + 27 * 30] = 46;
+            run.WriteLevel(i + 1, 30, 30, ground);
             run.Call("loadLevelSelectScreen");
-            object row = Row(run, "levelSelect", i);
+            object row = run.Row("levelSelect", i);
             run.Until(() => !Of<bool>(row, "uninitialized"));
             run.Frames(2);
             if (finish)
             {
-                ListTap(run, On(run, row, "getRectPlay"));
+                run.ListTap(row, "getRectPlay");
                 run.Until(() => run.Get<int>("gamestate") == 1);
                 object player = run.Get<object>("imagePlayer");
                 player.GetType().GetField("positionx").SetValue(player, 29f);
@@ -115,7 +79,7 @@ namespace Tests
             if (name != null)
             {
                 Answer(name);
-                ListTap(run, On(run, row, "getRectTextEdit"));
+                run.ListTap(row, "getRectTextEdit");
                 Assert.Equal(name, Of<string>(row, "name"));
             }
             return i;
@@ -123,8 +87,8 @@ namespace Tests
 
         static object Publish(GameRun run, string name)
         {
-            object row = Row(run, "levelSelect", LocalLevel(run, name));
-            ListTap(run, On(run, row, "getRectPublish"));
+            object row = run.Row("levelSelect", LocalLevel(run, name));
+            run.ListTap(row, "getRectPublish");
             run.Until(() => run.Get<int>("menustate") == 4 && run.Get<float>("publishPercentage") >= 100);
             Assert.Equal(100, run.Get<float>("publishPercentage"));
             run.Tap(run.Get<Rectangle[]>("rectButton")[0]);
@@ -152,7 +116,7 @@ namespace Tests
                 Assert.NotNull(guid);
                 Assert.Equal(guid + ";Croc Alpha;0;0;1;", Get(server, "/getlevels5.php?i=0&fv=4"));
 
-                ListTap(run, On(run, row, "getRectButtonCopy"));
+                run.ListTap(row, "getRectButtonCopy");
                 ClipboardManager clipboard = (ClipboardManager)run.Activity.GetSystemService(Context.ClipboardService);
                 Assert.Equal(guid, clipboard.PrimaryClip.GetItemAt(0).Text);
             }
@@ -171,8 +135,8 @@ namespace Tests
                 run.Frames(1);
                 run.Tap(run.Get<Rectangle[]>("rectButton")[1]);
                 Assert.Equal(7, run.Get<int>("menustate"));
-                run.Until(() => run.Get<Array>("levelSelectOnline") != null && Of<Texture2D>(Row(run, "levelSelectOnline", 0), "mapTexture") != null);
-                Assert.Equal(guid, Of<string>(Row(run, "levelSelectOnline", 0), "guid"));
+                run.Until(() => run.Get<Array>("levelSelectOnline") != null && Of<Texture2D>(run.Row("levelSelectOnline", 0), "mapTexture") != null);
+                Assert.Equal(guid, Of<string>(run.Row("levelSelectOnline", 0), "guid"));
                 Array list = OnlineList(run, 6);
                 Assert.Equal(2, list.Length);
                 object online = list.GetValue(0);
@@ -180,7 +144,7 @@ namespace Tests
                 run.Until(() => Of<Texture2D>(online, "mapTexture") != null);
 
                 // play: the level downloads and runs, then ends on the results board
-                ListTap(run, On(run, online, "getRectPlay"));
+                run.ListTap(online, "getRectPlay");
                 run.Until(() => run.Get<int>("gamestate") == 1);
                 Assert.True(File.Exists(Path.Combine(run.StoragePath, "level" + guid + "1.map")));
                 object player = run.Get<object>("imagePlayer");
@@ -283,8 +247,8 @@ namespace Tests
             using (LevelServer server = new LevelServer(0, null))
             using (GameRun run = Start(server))
             {
-                object row = Row(run, "levelSelect", LocalLevel(run, "Unfinished", false));
-                ListTap(run, On(run, row, "getRectPublish"));
+                object row = run.Row("levelSelect", LocalLevel(run, "Unfinished", false));
+                run.ListTap(row, "getRectPublish");
                 run.Until(() => run.Get<int>("showMessageBox") == 2);
                 run.Tap(run.Get<Rectangle[]>("rectButton")[0]);
                 Assert.Equal(1, run.Get<int>("gamestate"));
@@ -298,9 +262,9 @@ namespace Tests
             using (LevelServer server = new LevelServer(0, null))
             using (GameRun run = Start(server))
             {
-                object row = Row(run, "levelSelect", LocalLevel(run, null));
+                object row = run.Row("levelSelect", LocalLevel(run, null));
                 Answer("Named now");
-                ListTap(run, On(run, row, "getRectPublish"));
+                run.ListTap(row, "getRectPublish");
                 run.Until(() => Of<string>(row, "name") == "Named now");
                 Assert.Equal(3, run.Get<int>("menustate"));
                 Assert.Equal("", Get(server, "/getlevels5.php?i=0&fv=4"));
@@ -313,9 +277,9 @@ namespace Tests
             using (LevelServer server = new LevelServer(0, null))
             using (GameRun run = Start(server))
             {
-                object row = Row(run, "levelSelect", LocalLevel(run, "No user"));
+                object row = run.Row("levelSelect", LocalLevel(run, "No user"));
                 run.Set("userID", "");
-                ListTap(run, On(run, row, "getRectPublish"));
+                run.ListTap(row, "getRectPublish");
                 run.Until(() => run.Get<float>("publishPercentage") >= 100);
                 Assert.Equal(109, run.Get<float>("publishPercentage"));
                 Assert.Equal("", Get(server, "/getlevels5.php?i=0&fv=4"));
