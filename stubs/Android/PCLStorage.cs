@@ -80,6 +80,11 @@ namespace PCLStorage
         public Task<IFile> CreateFileAsync(string desiredName, CreationCollisionOption option)
         {
             string path = System.IO.Path.Combine(Path, desiredName);
+            // As PCLStorage does, ReplaceExisting deletes the old file and creates a new one rather
+            // than truncating it in place. On Linux, File.Create takes an exclusive advisory lock on
+            // the file, so truncating in place fails with "being used by another process" while any
+            // reader still has the old file open (a level reader left to the GC, another process).
+            File.Delete(path);
             File.Create(path).Dispose();
             return Task.FromResult<IFile>(new FileSystemFile(path));
         }
