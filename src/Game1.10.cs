@@ -46,6 +46,8 @@ namespace Crocs_World_Construction_Kit
 			numberOfJewels = 0;
 			jewelsCollected = 0;
 			enemiesKilled = 0;
+			// A direction released while a board was shown is not seen as released in play.
+			hashButton1 = hashButton2 = hashButton3 = 0;
 
 			bool loaded = loadLevelData (level, idString);
 			if (!loaded) {

@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Input.Touch;
 using Xunit;
 
 namespace Tests
@@ -87,6 +88,30 @@ namespace Tests
                 run.Call("setEditorGID", 20f, 8f, 1, 2);
                 Await(run, (Task<int>)run.Call("editorSaveLevelData", 1));
                 Assert.False(Finished(run));
+            }
+        }
+
+        [Fact]
+        public void ADirectionHeldToTheEndOfALevelDoesNotBlockTheFirstPressInTheNextPlay()
+        {
+            using (GameRun run = PlayLevel())
+            {
+                Point right = run.Get<Rectangle[]>("rectOnscreenButton")[1].Center;
+                run.Touch(TouchLocationState.Pressed, right);
+                run.Frames(3);
+                Put(Player(run), "positionx", W - 2f);
+                run.Frames(1);
+                Assert.Equal(4, run.Get<int>("gamestate"));
+                run.Touch(TouchLocationState.Released, right);
+                run.Frames(2);
+                run.Tap(run.Get<Rectangle[]>("rectButton")[0]);
+                run.ListTap(run.Get<Array>("levelSelect").GetValue(0), "getRectPlay");
+                Assert.Equal(1, run.Get<int>("gamestate"));
+
+                float start = Of<float>(Player(run), "positionx");
+                run.Touch(TouchLocationState.Pressed, right);
+                run.Frames(5);
+                Assert.True(Of<float>(Player(run), "positionx") > start, "the first press did not move the player");
             }
         }
 
