@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using System.Xml.Linq;
 using Crocs_World_Construction_Kit;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
@@ -37,6 +39,35 @@ namespace Tests
                     }
                 }
                 Assert.True(white > 20, "no label drawn: " + white);
+            }
+        }
+
+        [Fact]
+        public void CreditsShowTheManifestVersionAndALinkButtonOpensItsPage()
+        {
+            using (GameRun run = new GameRun())
+            {
+                run.ToMainMenu();
+                run.Tap(run.Get<Rectangle[]>("rectButton")[2]);
+                Assert.Equal(1, run.Get<int>("menustate"));
+                XElement manifest = XDocument.Load(Path.Combine(AppContext.BaseDirectory, "Properties", "AndroidManifest.xml")).Root;
+                Assert.Equal((string)manifest.Attribute(XName.Get("versionName", "http://schemas.android.com/apk/res/android")), run.Call("GetApplicationVersion"));
+                run.Tap(run.Get<Rectangle[]>("rectButton")[0]);
+                Assert.Equal(0, run.Get<int>("menustate"));
+
+                // the activity says on the console which page it opens
+                TextWriter console = Console.Out;
+                StringWriter output = new StringWriter();
+                Console.SetOut(output);
+                try
+                {
+                    run.Tap(run.Get<Rectangle[]>("rectButton")[5]);
+                }
+                finally
+                {
+                    Console.SetOut(console);
+                }
+                Assert.Contains("StartActivity: android.intent.action.VIEW https://twitter.com/Miradex", output.ToString());
             }
         }
 
