@@ -108,7 +108,7 @@ namespace Tests
         [Fact]
         public void PublishedLevelGetsItsMapIdAndIsListed()
         {
-            using (LevelServer server = new LevelServer(0, null))
+            using (LevelServer server = new LevelServer(0))
             using (GameRun run = Start(server))
             {
                 object row = Publish(run, "Croc Alpha");
@@ -125,7 +125,7 @@ namespace Tests
         [Fact]
         public void OnlineLevelIsListedDownloadedPlayedAndRated()
         {
-            using (LevelServer server = new LevelServer(0, null))
+            using (LevelServer server = new LevelServer(0))
             using (GameRun run = Start(server))
             {
                 string guid = Of<string>(Publish(run, "Croc Beta"), "guid");
@@ -166,7 +166,7 @@ namespace Tests
         [Fact]
         public void SearchFindsALevelByNameAndByMapId()
         {
-            using (LevelServer server = new LevelServer(0, null))
+            using (LevelServer server = new LevelServer(0))
             using (GameRun run = Start(server))
             {
                 string guid = Of<string>(Publish(run, "Croc Gamma"), "guid");
@@ -199,7 +199,7 @@ namespace Tests
         [Fact]
         public void SearchWithoutHitsShowsAnEmptyList()
         {
-            using (LevelServer server = new LevelServer(0, null))
+            using (LevelServer server = new LevelServer(0))
             using (GameRun run = Start(server))
             {
                 run.Set("searchStringLevelname", "nothing like it");
@@ -212,7 +212,7 @@ namespace Tests
         [Fact]
         public void ListShowsHalfStarsOfTheAverageRating()
         {
-            using (LevelServer server = new LevelServer(0, null))
+            using (LevelServer server = new LevelServer(0))
             using (GameRun run = Start(server))
             {
                 Get(server, "/newlevel.php?mapid=rated&version=1&userid=u&name=Rated&sys=2&fv=4");
@@ -225,7 +225,7 @@ namespace Tests
         [Fact]
         public void CancelledMapIdBoxLeavesTheNextNameInTheNameField()
         {
-            using (LevelServer server = new LevelServer(0, null))
+            using (LevelServer server = new LevelServer(0))
             using (GameRun run = Start(server))
             {
                 run.Set("searchStringLevelname", "");
@@ -244,7 +244,7 @@ namespace Tests
         [Fact]
         public void UnfinishedLevelOffersToBePlayedFirst()
         {
-            using (LevelServer server = new LevelServer(0, null))
+            using (LevelServer server = new LevelServer(0))
             using (GameRun run = Start(server))
             {
                 object row = run.Row("levelSelect", LocalLevel(run, "Unfinished", false));
@@ -259,7 +259,7 @@ namespace Tests
         [Fact]
         public void DefaultNamedLevelIsNamedBeforeItIsPublished()
         {
-            using (LevelServer server = new LevelServer(0, null))
+            using (LevelServer server = new LevelServer(0))
             using (GameRun run = Start(server))
             {
                 object row = run.Row("levelSelect", LocalLevel(run, null));
@@ -274,7 +274,7 @@ namespace Tests
         [Fact]
         public void RefusedRegistrationShowsError9()
         {
-            using (LevelServer server = new LevelServer(0, null))
+            using (LevelServer server = new LevelServer(0))
             using (GameRun run = Start(server))
             {
                 object row = run.Row("levelSelect", LocalLevel(run, "No user"));

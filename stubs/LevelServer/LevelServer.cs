@@ -1,7 +1,6 @@
 // Stand-in for the game's level server (the *.php endpoints under urlAWS, Game1.16.cs and
 // Game1.axml.cs) and its S3 storage (path-style /{bucket}/{key} for AWSSDK.S3). One HttpListener
-// on 127.0.0.1. Published levels, votes, plays and S3 objects live in memory and, when a data
-// folder is given, in that folder (state.json plus one file per object), so a restart keeps them.
+// on 127.0.0.1. Published levels, votes, plays and S3 objects live in memory while it runs.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -9,10 +8,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Security.Cryptography;
 using System.Text;
-using System.Text.Json;
-using System.Text.Json.Serialization;
 using System.Threading.Tasks;
 
 namespace LevelServerStub
@@ -23,54 +19,36 @@ namespace LevelServerStub
         public string Guid { get; set; }
         public string Name { get; set; }
         public int Version { get; set; }
-        public string UserId { get; set; }
-        public string Sys { get; set; }
-        public string Fv { get; set; }
         /// <summary>Order of the first publication (a running number; larger is newer).</summary>
         public long FirstPublished { get; set; }
         /// <summary>Order of the last publication or re-publication.</summary>
         public long LastPublished { get; set; }
         public int Plays { get; set; }
-        public int Leaves { get; set; }
         /// <summary>Star value (1..5) per user id; a repeat vote replaces the user's previous one.</summary>
-        public Dictionary<string, int> Votes { get; set; } = new Dictionary<string, int>();
+        public Dictionary<string, int> Votes { get; } = new Dictionary<string, int>();
 
-        [JsonIgnore]
         public int VoteSum
         {
             get { return Votes.Values.Sum(); }
         }
 
-        [JsonIgnore]
         public int VoteCount
         {
             get { return Votes.Count; }
         }
 
-        [JsonIgnore]
         public double Average
         {
             get { return Votes.Count == 0 ? 0 : (double)VoteSum / Votes.Count; }
         }
     }
 
-    public class StoredObject
-    {
-        public string Bucket { get; set; }
-        public string Key { get; set; }
-        public string ContentType { get; set; }
-        public string ETag { get; set; }
-        public DateTime LastModified { get; set; }
-        public string File { get; set; }
-        [JsonIgnore]
-        public byte[] Data { get; set; }
-    }
-
     public class LevelServerState
     {
         public long Sequence { get; set; }
-        public List<LevelRecord> Levels { get; set; } = new List<LevelRecord>();
-        public List<StoredObject> Objects { get; set; } = new List<StoredObject>();
+        public List<LevelRecord> Levels { get; } = new List<LevelRecord>();
+        /// <summary>S3 objects by "{bucket}/{key}".</summary>
+        public Dictionary<string, byte[]> Objects { get; } = new Dictionary<string, byte[]>();
     }
 
     public class LevelServer : IDisposable
@@ -79,21 +57,16 @@ namespace LevelServerStub
 
         private readonly HttpListener listener;
         private readonly object sync = new object();
-        private LevelServerState state = new LevelServerState();
+        private readonly LevelServerState state = new LevelServerState();
 
         /// <summary>Base URL without a trailing slash, e.g. "http://127.0.0.1:8642".</summary>
         public string Url { get; private set; }
-        public int Port { get; private set; }
-        /// <summary>Folder the data is kept in, or null when it lives in memory only.</summary>
-        public string DataFolder { get; private set; }
         /// <summary>When set, one line per request is written here.</summary>
         public TextWriter Log { get; set; }
 
         /// <summary>Listens on http://127.0.0.1:{port}/; port 0 picks a free loopback port.</summary>
-        public LevelServer(int port = 0, string dataFolder = null)
+        public LevelServer(int port = 0)
         {
-            DataFolder = dataFolder;
-            Load();
             for (int attempt = 0; ; attempt++)
             {
                 int tryPort = port != 0 ? port : FreePort();
@@ -102,7 +75,7 @@ namespace LevelServerStub
                 try
                 {
                     listener.Start();
-                    Port = tryPort;
+                    Url = "http://127.0.0.1:" + tryPort;
                     break;
                 }
                 catch (HttpListenerException) when (port == 0 && attempt < 10)
@@ -110,7 +83,6 @@ namespace LevelServerStub
                     listener.Close();
                 }
             }
-            Url = "http://127.0.0.1:" + Port;
             Task.Run(Serve);
         }
 
@@ -140,8 +112,6 @@ namespace LevelServerStub
             public int Status = 200;
             public string ContentType = "text/plain; charset=utf-8";
             public byte[] Body = new byte[0];
-            public long? Length;
-            public Dictionary<string, string> Headers = new Dictionary<string, string>();
         }
 
         private async Task Serve()
@@ -179,11 +149,8 @@ namespace LevelServerStub
                 HttpListenerResponse response = context.Response;
                 response.StatusCode = reply.Status;
                 response.ContentType = reply.ContentType;
-                foreach (KeyValuePair<string, string> header in reply.Headers)
-                    response.Headers[header.Key] = header.Value;
-                response.ContentLength64 = reply.Length ?? reply.Body.Length;
-                if (request.HttpMethod != "HEAD")
-                    response.OutputStream.Write(reply.Body, 0, reply.Body.Length);
+                response.ContentLength64 = reply.Body.Length;
+                response.OutputStream.Write(reply.Body, 0, reply.Body.Length);
                 response.Close();
             }
             catch (Exception)
@@ -340,11 +307,7 @@ namespace LevelServerStub
             }
             level.Name = CleanName(name);
             level.Version = version;
-            level.UserId = userid;
-            level.Sys = Arg(query, "sys");
-            level.Fv = Arg(query, "fv");
             level.LastPublished = ++state.Sequence;
-            Save();
             return Text("");
         }
 
@@ -353,14 +316,12 @@ namespace LevelServerStub
             LevelRecord level = FindLevel(Arg(query, "id"));
             if (level == null)
                 return Text("unknown level");
+            // 1: the level was started; 2: it was left to the list, which no reply counts.
             string value = Arg(query, "value");
             if (value == "1")
                 level.Plays++;
-            else if (value == "2")
-                level.Leaves++;
-            else
+            else if (value != "2")
                 return Text("error: value must be 1 or 2");
-            Save();
             return Text("");
         }
 
@@ -376,7 +337,6 @@ namespace LevelServerStub
             if (string.IsNullOrEmpty(user))
                 return Text("error: missing user");
             level.Votes[user] = value;
-            Save();
             return Text("");
         }
         #endregion
@@ -384,59 +344,28 @@ namespace LevelServerStub
         #region S3
         private Reply S3(HttpListenerRequest request, string bucket, string key)
         {
-            string method = request.HttpMethod;
-            if (bucket == "")
-                return S3Error(400, "InvalidRequest", "Bucket listing is not supported by this stand-in.", bucket, key);
-            if (key == "")
-            {
-                // Create bucket / head bucket: buckets exist as soon as they are named.
-                if (method == "PUT" || method == "HEAD")
-                    return new Reply();
-                return S3Error(501, "NotImplemented", "Listing objects is not supported by this stand-in.", bucket, key);
-            }
-            if (method == "PUT")
+            if (request.HttpMethod == "PUT")
             {
                 byte[] data = ReadBody(request);
-                string md5 = request.Headers["Content-MD5"];
-                if (!string.IsNullOrEmpty(md5) && md5.Trim() != Convert.ToBase64String(MD5.HashData(data)))
-                    return S3Error(400, "BadDigest", "The Content-MD5 you specified did not match what we received.", bucket, key);
-                Reply stored = new Reply();
                 lock (sync)
-                    stored.Headers["ETag"] = StoreObject(bucket, key, data, request.ContentType ?? "binary/octet-stream").ETag;
-                return stored;
+                    state.Objects[bucket + "/" + key] = data;
+                return new Reply();
             }
-            if (method == "GET" || method == "HEAD")
+            Reply reply = new Reply();
+            lock (sync)
             {
-                StoredObject o;
-                lock (sync)
-                    o = FindObject(bucket, key);
-                if (o == null)
-                    return S3Error(404, "NoSuchKey", "The specified key does not exist.", bucket, key);
-                Reply reply = new Reply();
-                reply.ContentType = o.ContentType;
-                reply.Headers["ETag"] = o.ETag;
-                reply.Headers["Last-Modified"] = o.LastModified.ToString("R");
-                if (method == "GET")
-                    reply.Body = o.Data;
+                byte[] data;
+                if (state.Objects.TryGetValue(bucket + "/" + key, out data))
+                {
+                    reply.ContentType = "application/octet-stream";
+                    reply.Body = data;
+                }
                 else
-                    reply.Length = o.Data.Length;
-                return reply;
+                {
+                    reply.Status = 404;
+                }
             }
-            return S3Error(405, "MethodNotAllowed", "The specified method is not allowed against this resource.", bucket, key);
-        }
-
-        private static Reply S3Error(int status, string code, string message, string bucket, string key)
-        {
-            Reply reply = Text("<?xml version=\"1.0\" encoding=\"UTF-8\"?>\n<Error><Code>" + code + "</Code><Message>" + message
-                + "</Message><BucketName>" + Xml(bucket) + "</BucketName><Key>" + Xml(key) + "</Key><RequestId>stub</RequestId></Error>");
-            reply.Status = status;
-            reply.ContentType = "application/xml";
             return reply;
-        }
-
-        private static string Xml(string text)
-        {
-            return text.Replace("&", "&amp;").Replace("<", "&lt;").Replace(">", "&gt;");
         }
 
         /// <summary>The body as sent: AWSSDK.S3 3.7.304.1 sends a plain body, not aws-chunked.</summary>
@@ -445,63 +374,6 @@ namespace LevelServerStub
             MemoryStream body = new MemoryStream();
             request.InputStream.CopyTo(body);
             return body.ToArray();
-        }
-
-        private StoredObject FindObject(string bucket, string key)
-        {
-            return state.Objects.FirstOrDefault(o => o.Bucket == bucket && o.Key == key);
-        }
-
-        private StoredObject StoreObject(string bucket, string key, byte[] data, string contentType)
-        {
-            StoredObject o = FindObject(bucket, key);
-            if (o == null)
-            {
-                o = new StoredObject();
-                o.Bucket = bucket;
-                o.Key = key;
-                o.File = Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(bucket + "\n" + key))).ToLowerInvariant();
-                state.Objects.Add(o);
-            }
-            o.Data = data;
-            o.ContentType = contentType;
-            o.ETag = "\"" + Convert.ToHexString(MD5.HashData(data)).ToLowerInvariant() + "\"";
-            o.LastModified = DateTime.UtcNow;
-            if (DataFolder != null)
-                File.WriteAllBytes(Path.Combine(DataFolder, "objects", o.File), data);
-            Save();
-            return o;
-        }
-        #endregion
-
-        #region Data folder
-        private void Load()
-        {
-            if (DataFolder == null)
-                return;
-            Directory.CreateDirectory(Path.Combine(DataFolder, "objects"));
-            string file = Path.Combine(DataFolder, "state.json");
-            if (!File.Exists(file))
-                return;
-            state = JsonSerializer.Deserialize<LevelServerState>(File.ReadAllText(file));
-            foreach (StoredObject o in state.Objects.ToArray())
-            {
-                string objectFile = Path.Combine(DataFolder, "objects", o.File);
-                if (File.Exists(objectFile))
-                    o.Data = File.ReadAllBytes(objectFile);
-                else
-                    state.Objects.Remove(o);
-            }
-        }
-
-        /// <summary>Called under the lock after every change.</summary>
-        private void Save()
-        {
-            if (DataFolder == null)
-                return;
-            string file = Path.Combine(DataFolder, "state.json");
-            File.WriteAllText(file + ".tmp", JsonSerializer.Serialize(state, new JsonSerializerOptions { WriteIndented = true }));
-            File.Move(file + ".tmp", file, true);
         }
         #endregion
     }

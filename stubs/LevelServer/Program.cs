@@ -1,7 +1,6 @@
 // Stand-in for the game's level server and its S3 storage, run as a program: listens on the port
-// of CWCK_SERVER_URL (default http://127.0.0.1:8642), keeps its data in the folder given as the
-// first argument or in CWCK_SERVER_DATA (in memory if neither), logs each request, runs until
-// killed.
+// of CWCK_SERVER_URL (default http://127.0.0.1:8642), keeps its data in memory, logs each
+// request, runs until killed.
 using System;
 using System.Threading;
 
@@ -9,7 +8,7 @@ namespace LevelServerStub
 {
     public static class Program
     {
-        public static int Main(string[] args)
+        public static int Main()
         {
             string url = Environment.GetEnvironmentVariable("CWCK_SERVER_URL");
             if (string.IsNullOrWhiteSpace(url))
@@ -20,9 +19,6 @@ namespace LevelServerStub
                 Console.Error.WriteLine("CWCK_SERVER_URL is not a URL: " + url);
                 return 2;
             }
-            string data = args.Length > 0 ? args[0] : Environment.GetEnvironmentVariable("CWCK_SERVER_DATA");
-            if (string.IsNullOrWhiteSpace(data))
-                data = null;
 
             ManualResetEvent stop = new ManualResetEvent(false);
             Console.CancelKeyPress += (sender, e) =>
@@ -32,10 +28,10 @@ namespace LevelServerStub
             };
             AppDomain.CurrentDomain.ProcessExit += (sender, e) => stop.Set();
 
-            using (LevelServer server = new LevelServer(uri.Port, data))
+            using (LevelServer server = new LevelServer(uri.Port))
             {
                 server.Log = Console.Out;
-                Console.WriteLine("Level server stand-in on " + server.Url + ", data: " + (data ?? "in memory"));
+                Console.WriteLine("Level server stand-in on " + server.Url);
                 stop.WaitOne();
             }
             return 0;
