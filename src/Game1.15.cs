@@ -325,8 +325,13 @@ namespace Crocs_World_Construction_Kit
 		{
 
 			// The save is awaited so the file is written before the player state is reset and the
-			// level loads. In an async void method, exceptions are not seen by the caller.
-			await editorSaveLevelData(0);
+			// level loads. In an async void method, exceptions are not seen by the caller. A failed
+			// save goes back to the editor instead of playing an older level.map.
+			if (await editorSaveLevelData(0) != 0)
+			{
+				gamestate = 50;
+				return;
+			}
 
 			imagePlayer.hasHelmet = false;
 			imagePlayer.hasSpecialShot = false;
@@ -342,8 +347,9 @@ namespace Crocs_World_Construction_Kit
 		{
 
 			// When returning to the menu, the level is saved under its own number, not the play
-			// slot 0.
-			await editorSaveLevelData(mLevel);
+			// slot 0. A failed save stays in the editor menu, so the edits are not lost.
+			if (await editorSaveLevelData(mLevel) != 0)
+				return;
 			
 			loadLevelSelectScreen();
 			editorMode = false;
@@ -426,17 +432,13 @@ namespace Crocs_World_Construction_Kit
 			}
 
 			IFolder rootFolder = FileSystem.Current.LocalStorage;
-			// ReplaceExisting starts every save from a fresh file. The file is then fetched again
-			// so it can be opened as a stream.
-			await rootFolder.CreateFileAsync(mapXMLPath, CreationCollisionOption.ReplaceExisting);
-			
-			IFile file = await rootFolder.GetFileAsync(mapXMLPath);
-			// Any exception during writing is caught and ignored, so a failed save ends quietly.
-			// The method returns 0 whether or not the write succeeded.
+			// The map is written to memory first and the file is replaced only once all of it is
+			// written. A failed save returns 1 and leaves the previous file as it was; a good one
+			// returns 0.
+			MemoryStream xml = new MemoryStream();
 			try
 			{
-				using (Stream stream = await file.OpenAsync(PCLStorage.FileAccess.ReadAndWrite))
-				using (XmlWriter writer = XmlWriter.Create(stream, Settings))
+				using (XmlWriter writer = XmlWriter.Create(xml, Settings))
 				{
 					//Write the XML-Header
 					writer.WriteStartDocument();
@@ -559,9 +561,18 @@ namespace Crocs_World_Construction_Kit
 					writer.WriteEndDocument();
 					writer.Flush();
 				}
+				// ReplaceExisting starts every save from a fresh file. The file is then fetched
+				// again so it can be opened as a stream.
+				await rootFolder.CreateFileAsync(mapXMLPath, CreationCollisionOption.ReplaceExisting);
+				IFile file = await rootFolder.GetFileAsync(mapXMLPath);
+				using (Stream stream = await file.OpenAsync(PCLStorage.FileAccess.ReadAndWrite))
+				{
+					xml.WriteTo(stream);
+				}
 			}
 			catch (Exception)
 			{
+				return 1;
 			}
 
 

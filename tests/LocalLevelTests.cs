@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using System.Xml.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Input.Touch;
 using Xunit;
 
 namespace Tests
@@ -239,6 +240,54 @@ namespace Tests
                     }
                 }
                 Assert.True(balls >= 2, "balls: " + balls);
+            }
+        }
+
+        [Fact]
+        public void FireballHandleDraggedStraightUpPointsItUp()
+        {
+            using (GameRun run = new GameRun())
+            {
+                OpenNewLevelInEditor(run, 1);
+                run.Set("editorSelectedTileIndex", 29);
+                run.Set("editorSelectedTile", 88);
+                int tile = run.Get<int>("tileWidthNew");
+                run.Tap(new Point(8 * tile, 7 * tile));
+                run.Frames(2);
+                object fireball = ((Array)run.Get<object>("objects")).Cast<object>().Single(o => (bool)GameRun.Member(o, "visible") && (int)GameRun.Member(o, "typ") == 40);
+                run.Touch(TouchLocationState.Pressed, ((Rectangle)GameRun.Member(fireball, "rectAdjustUp")).Center);
+                run.Frames(1);
+                // three tiles straight above the fireball's centre
+                Point above = new Point((int)(((float)GameRun.Member(fireball, "positionx") + 0.5f) * tile - run.Get<float>("offsetX")),
+                    (int)(run.Get<int>("mCanvasHeight") - ((float)GameRun.Member(fireball, "positiony") + 3.5f) * tile + run.Get<float>("offsetY")));
+                run.Touch(TouchLocationState.Moved, above);
+                run.Frames(1);
+                run.Touch(TouchLocationState.Released, above);
+                run.Frames(2);
+                Assert.Equal(0, (int)GameRun.Member(fireball, "degreesStart"));
+            }
+        }
+
+        [Fact]
+        public void AFailedSaveKeepsTheSavedLevelAndStaysInTheEditor()
+        {
+            using (GameRun run = new GameRun())
+            {
+                OpenNewLevelInEditor(run, 1);
+                run.Call("resizeMap", 100, 31);
+                EditorMenu(run, 1);
+                string map = Path.Combine(run.StoragePath, "level1.map");
+                run.Until(() => File.Exists(map) && File.ReadAllText(map).EndsWith("</map>"));
+                string saved = File.ReadAllText(map);
+                // a fireball on the top row, then the map loses that row: its data has no cell
+                run.Call("setEditorGID", 10f, 0f, 1, 88);
+                run.Call("processGamefield");
+                run.Call("editorCreateObjects");
+                run.Call("resizeMap", 100, 30);
+                EditorMenu(run, 2);
+                run.Frames(10);
+                Assert.Equal(51, run.Get<int>("gamestate"));
+                Assert.Equal(saved, File.ReadAllText(map));
             }
         }
 
