@@ -33,7 +33,7 @@ namespace Crocs_World_Construction_Kit
             else
                 if ((y1 - y2 == 0) && (x1 < x2)) result = 90;
             else
-                if (((x1 - x2) == 0) && (y1 > y2)) result = 180;
+                if (((x1 - x2) == 0) && (y1 < y2)) result = 180;
             else
                 if (((x1 - x2) == 0) && (y1 > y2)) result = 0;
 
@@ -345,8 +345,8 @@ namespace Crocs_World_Construction_Kit
                                     setTileGID(xr, yy, 1, const_IDSlope2LevelTile);
 
 
-                                    int obj = newObject(30, xl - 0.35f, (mapHeight - yy - 2.25f)); 
-                                    objects[obj].maxEnergy = xl;
+                                    int obj = newObject(30, xr - 0.35f, (mapHeight - yy - 2.25f)); 
+                                    objects[obj].maxEnergy = xr;
                                     objects[obj].energy = yy - 1;
                                     endbossActive = true;
                                 }
