@@ -32,8 +32,11 @@ namespace Crocs_World_Construction_Kit
             while (objects[arrayPosition].visible == true)
             {
                 arrayPosition++;
-                if (arrayPosition > objects.Length)
+                if (arrayPosition >= objects.Length)
+                {
                     arrayPosition = objects.Length - 1;
+                    break;
+                }
             }
 
             objects[arrayPosition] = new sprite();

@@ -269,6 +269,18 @@ namespace Tests
         }
 
         [Fact]
+        public void ANewObjectTakesTheLastSlotWhenEverySlotIsInUse()
+        {
+            using (GameRun run = PlayLevel())
+            {
+                Array objects = run.Get<Array>("objects");
+                foreach (object o in objects)
+                    Put(o, "visible", true);
+                Assert.Equal(objects.Length - 1, (int)run.Call("newObject", 1, 3f, 4f));
+            }
+        }
+
+        [Fact]
         public void AnimationFramesNeverPassTheLoadedTextures()
         {
             using (GameRun run = PlayLevel())
