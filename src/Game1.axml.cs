@@ -438,7 +438,8 @@ namespace Crocs_World_Construction_Kit
                         levelSelectOnline[a].name = items[(a * 5) + 1];
                         levelSelectOnline[a].guid = items[(a * 5) + 0];
                         // Int32.Parse throws on a malformed field. The outer catch then ends the
-                        // whole load, leaving showLoadingScreen as it was.
+                        // whole load and shows the no-internet box over the loading screen, as an
+                        // online list does when there is no connection.
                         int voteCount = Int32.Parse(items[(a * 5) + 2]);
                         int voteScore = Int32.Parse(items[(a * 5) + 3]);
                         if (voteScore == 0) {
@@ -474,6 +475,7 @@ namespace Crocs_World_Construction_Kit
                     loadMapTextureFromAWS(i);
                 } 	   
             } catch (System.Exception) {
+                showNoInternetBox();
             }
         }
     }

@@ -164,6 +164,23 @@ namespace Tests
         }
 
         [Fact]
+        public void FeaturedLevelThatCannotBeFetchedShowsTheNoInternetBox()
+        {
+            LevelServer server = new LevelServer(0);
+            using (GameRun run = Start(server))
+            {
+                server.Dispose();   // nothing answers any more
+                run.Tap(run.Get<Rectangle[]>("rectButton")[1]);
+                Assert.Equal(7, run.Get<int>("menustate"));
+                run.Until(() => run.Get<int>("showMessageBox") == 3);
+                run.Tap(run.Get<Rectangle[]>("rectButton")[0]);
+                Assert.Equal(0, run.Get<int>("showMessageBox"));
+                run.Tap(run.Get<Rectangle[]>("rectButton")[2]);
+                Assert.Equal(0, run.Get<int>("menustate"));
+            }
+        }
+
+        [Fact]
         public void SearchFindsALevelByNameAndByMapId()
         {
             using (LevelServer server = new LevelServer(0))
