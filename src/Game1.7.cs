@@ -553,10 +553,10 @@ namespace Crocs_World_Construction_Kit
 							if (objects [editorObjectSelected - 1].typ == 9) {
 								editorSetPlatformOptionTiles (editorObjectSelected - 1);
 							} else if (objects [editorObjectSelected - 1].typ == 11) {
-								setEditorGID (objects [editorObjectSelected - 2].positionx, (mapHeight - objects [editorObjectSelected - 2].positiony), 1, objects [editorObjectSelected - 2].tileID);
+								setEditorGID (objects [editorObjectSelected - 2].positionx, (mapHeight - (int)(objects [editorObjectSelected - 2].positiony + 1)), 1, objects [editorObjectSelected - 2].tileID);
 								objects [editorObjectSelected - 2].gridX = (int)objects [editorObjectSelected - 2].positionx;
 								objects [editorObjectSelected - 2].gridY = (int)(objects [editorObjectSelected - 2].positiony + 1);
-								setTileGID (objects [editorObjectSelected - 2].positionx, (mapHeight - objects [editorObjectSelected - 2].positiony), 1, 0);
+								setTileGID (objects [editorObjectSelected - 2].positionx, (mapHeight - objects [editorObjectSelected - 2].gridY), 1, 0);
 							} else if (objects [editorObjectSelected - 1].typ == 40) {
 								int x = objects [editorObjectSelected - 1].gridX;
 								int y = mapHeight - objects [editorObjectSelected - 1].gridY;
