@@ -795,7 +795,7 @@ namespace Crocs_World_Construction_Kit
 				}
 			}
 			if (objects [index].typ == 9) {
-				result = new Rectangle ((int)(objects [index].positionx * tileWidthNew), (int)(objects [index].positiony * tileWidthNew + (float)objects [index].height * 0.25f), (int)((float)objects [index].width * tileWidthNew * 1.02f), (int)((float)objects [index].height * tileWidthNew * 0.9f));
+				result = new Rectangle ((int)(objects [index].positionx * tileWidthNew), (int)((objects [index].positiony + (float)objects [index].height * 0.25f) * tileWidthNew), (int)((float)objects [index].width * tileWidthNew * 1.02f), (int)((float)objects [index].height * tileWidthNew * 0.9f));
 			}
 			if (objects [index].typ == 10) {
 				result = new Rectangle ((int)(objects [index].positionx * tileWidthNew - (float)objects [index].width * tileWidthNew * 0.35f), (int)(objects [index].positiony * tileWidthNew - (float)objects [index].height * tileWidthNew * 0.4f), (int)((float)objects [index].width * tileWidthNew * 0.7f), (int)((float)objects [index].height * tileWidthNew * 0.6f));

@@ -518,7 +518,7 @@ namespace Crocs_World_Construction_Kit
                 }
             }
             // no empty spot -> random
-            int rand = generator.Next(ratingsTupel.Length - 1);
+            int rand = generator.Next(ratingsTupel.Length);
             ratingsTupel[rand].dataString = str;
             ratingsTupel[rand].valueInt = value;
             ratingsTupel[rand].sendToServer = true;

@@ -586,7 +586,7 @@ namespace Crocs_World_Construction_Kit
 
      Color newColor = Color.White;
      
-     spriteBatch.Draw(textureToDraw, new Rectangle((int)(shot[i].positionx * tileWidthNew - offsetX), (int)(mCanvasHeight - shot[i].positiony * tileWidthNew - shot[i].height + offsetY), (int)(shot[i].width * tileWidthNew), (int)(shot[i].height * tileWidthNew)), null, newColor, (float)DegreesToRadians(shot[i].degrees), new Vector2(mSpriteStone.Width * 0.5f, mSpriteStone.Height * 0.5f), effect, 0);
+     spriteBatch.Draw(textureToDraw, new Rectangle((int)(shot[i].positionx * tileWidthNew - offsetX), (int)(mCanvasHeight - shot[i].positiony * tileWidthNew - shot[i].height * tileWidthNew + offsetY), (int)(shot[i].width * tileWidthNew), (int)(shot[i].height * tileWidthNew)), null, newColor, (float)DegreesToRadians(shot[i].degrees), new Vector2(mSpriteStone.Width * 0.5f, mSpriteStone.Height * 0.5f), effect, 0);
     }
    }
   }

@@ -212,7 +212,7 @@ namespace Crocs_World_Construction_Kit
                     levelPath = localStorage + "/level" + idString + ".map";
 
                 // parse level
-                XmlReader r = XmlReader.Create(levelPath, new XmlReaderSettings() { DtdProcessing = DtdProcessing.Ignore });
+                using XmlReader r = XmlReader.Create(levelPath, new XmlReaderSettings() { DtdProcessing = DtdProcessing.Ignore });
                 while (r.Read())
                 {
                     if (r.NodeType == XmlNodeType.Element && r.Name == "map")
@@ -287,7 +287,6 @@ namespace Crocs_World_Construction_Kit
                         }
                     }
                 }
-                r.Dispose();
                 return true;
             }
             catch (Exception)

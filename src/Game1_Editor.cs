@@ -235,7 +235,7 @@ namespace Crocs_World_Construction_Kit
 						else
 						{
 							int gid3 = getEditorGID(x - 1, y, 4);
-							int gid3b = getEditorGID(x + 4, y, 1);
+							int gid3b = getEditorGID(x + 4, y, 4);
 							if (gid3 == const_IDPlatformHoriz || gid3b == const_IDPlatformHoriz)
 							{
 								int dist = 0;
@@ -273,6 +273,7 @@ namespace Crocs_World_Construction_Kit
 						objects[oID].degrees = objects[oID].degreesStart;
 						objects[oID].length = layerObjectData[pX, pY].length;
 						objects[oID].dx = layerObjectData[pX, pY].direction;
+						setTileGID(pX, pY, 1, 0);
 					}
 				}
 			}
