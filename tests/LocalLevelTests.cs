@@ -40,6 +40,15 @@ namespace Tests
             run.Frames(2);
         }
 
+        /// <summary>A new level's editor with palette entry index (placing gid) chosen; returns the tile size.</summary>
+        static int EditorWithPaletteEntry(GameRun run, int index, int gid)
+        {
+            OpenNewLevelInEditor(run, 1);
+            run.Set("editorSelectedTileIndex", index);
+            run.Set("editorSelectedTile", gid);
+            return run.Get<int>("tileWidthNew");
+        }
+
         /// <summary>Editor menu (gamestate 51) button: 1 save, 2 save and main menu.</summary>
         static void EditorMenu(GameRun run, int button)
         {
@@ -215,10 +224,7 @@ namespace Tests
         {
             using (GameRun run = new GameRun())
             {
-                OpenNewLevelInEditor(run, 1);
-                run.Set("editorSelectedTileIndex", 25);
-                run.Set("editorSelectedTile", 28);
-                int tile = run.Get<int>("tileWidthNew");
+                int tile = EditorWithPaletteEntry(run, 25, 28);
                 Point first = new Point(8 * tile, 7 * tile);
                 run.Tap(first);
                 // inside the first ball's chain span, three columns right
@@ -248,10 +254,7 @@ namespace Tests
         {
             using (GameRun run = new GameRun())
             {
-                OpenNewLevelInEditor(run, 1);
-                run.Set("editorSelectedTileIndex", 29);
-                run.Set("editorSelectedTile", 88);
-                int tile = run.Get<int>("tileWidthNew");
+                int tile = EditorWithPaletteEntry(run, 29, 88);
                 run.Tap(new Point(8 * tile, 7 * tile));
                 run.Frames(2);
                 object fireball = ((Array)run.Get<object>("objects")).Cast<object>().Single(o => (bool)GameRun.Member(o, "visible") && (int)GameRun.Member(o, "typ") == 40);
