@@ -1,6 +1,7 @@
-// Stand-in for the game's level server (the *.php endpoints under urlAWS, Game1.16.cs and
-// Game1.axml.cs) and its S3 storage (path-style /{bucket}/{key} for AWSSDK.S3). One HttpListener
-// on 127.0.0.1. Published levels, votes, plays and S3 objects live in memory while it runs.
+// Stand-in for the game's level server (the *.php endpoints under urlAWS, Game1.Online.cs
+// and Game1.EditorAndLevelList.cs) and its S3 storage (path-style /{bucket}/{key} for AWSSDK.S3).
+// One HttpListener on 127.0.0.1. Published levels, votes, plays and S3 objects live in memory
+// while it runs.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
