@@ -34,7 +34,7 @@ namespace Crocs_World_Construction_Kit
             // The field is always allocated as 250x250 with 4 layers, whatever the mapWidth and
             // mapHeight. Loaded maps can therefore be larger than the default without
             // reallocating.
-            editorGameField = new int[250, 250, 4];
+            editorGameField = new int[MAXWIDTH, MAXHEIGHT, numberLayers];
             // A 5x4 block of tile 2 in the bottom-left corner gives the player ground to start on.
             editorGameField[0, mapHeight-1, 0] = 2;
             editorGameField[1, mapHeight-1, 0] = 2;
@@ -65,7 +65,7 @@ namespace Crocs_World_Construction_Kit
                 mapWidth = 100;
                 mapHeight = 30;
                     
-                editorGameField = new int[250, 250, 4];
+                editorGameField = new int[MAXWIDTH, MAXHEIGHT, numberLayers];
                 editorGameField[0, mapHeight-1, 0] = 2;
                 editorGameField[1, mapHeight-1, 0] = 2;
                 editorGameField[2, mapHeight-1, 0] = 2;

@@ -362,7 +362,7 @@ namespace Crocs_World_Construction_Kit
 		{
 			// Holds the four layers per cell. The first index runs across mapWidth and the second
 			// across mapHeight, whatever the loop variables below are called.
-			int[,,] layerData = new int[mapWidth, mapHeight, 4];
+			int[,,] layerData = new int[mapWidth, mapHeight, numberLayers];
 
 			// The editor counts rows from the bottom, so the player's row is flipped here: with
 			// mapHeight 30 and positiony 4, the row is 30 - 4 - 1 = 25. This call comes before the

@@ -637,7 +637,7 @@ namespace Crocs_World_Construction_Kit
 			int gidPos15 = 34;
 			// The field is a fixed 250x250 grid, so mapWidth and mapHeight must not exceed 250. It
 			// is rebuilt on every call, so nothing from an earlier run remains.
-			gameField = new int[250, 250, 4];
+			gameField = new int[MAXWIDTH, MAXHEIGHT, numberLayers];
 			// change image ids for ground tiles
 			for (int x = 0; x < mapWidth; x++)
 			{

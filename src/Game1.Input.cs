@@ -330,8 +330,8 @@ namespace Crocs_World_Construction_Kit
 						if (mapWidthMapScreen < 30) {
 							mapWidthMapScreen = 30;
 						}
-						if (mapWidthMapScreen > 250) {
-							mapWidthMapScreen = 250;
+						if (mapWidthMapScreen > MAXWIDTH) {
+							mapWidthMapScreen = MAXWIDTH;
 						}
 						resizeMap ((int)mapWidthMapScreen, mapHeight);
 						mSpriteMap = createMapTexture ((int)(mCanvasWidth * 0.5f), (int)(mCanvasHeight * 0.5f));
@@ -339,8 +339,8 @@ namespace Crocs_World_Construction_Kit
 						if (mapHeightMapScreen < 30) {
 							mapHeightMapScreen = 30;
 						}
-						if (mapHeightMapScreen > 250) {
-							mapHeightMapScreen = 250;
+						if (mapHeightMapScreen > MAXHEIGHT) {
+							mapHeightMapScreen = MAXHEIGHT;
 						}
 						resizeMap (mapWidth, (int)mapHeightMapScreen);
 						mSpriteMap = createMapTexture ((int)(mCanvasWidth * 0.5f), (int)(mCanvasHeight * 0.5f));

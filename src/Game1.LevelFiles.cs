@@ -261,9 +261,9 @@ namespace Crocs_World_Construction_Kit
                     }
                 }
                 // Grids are a fixed 250 x 250 x 4, so map width and height must not go over 250.
-                gameField = new int[250, 250, 4];
-                editorGameField = new int[250, 250, 4];
-                gameFieldType = new int[250, 250, 4];
+                gameField = new int[MAXWIDTH, MAXHEIGHT, numberLayers];
+                editorGameField = new int[MAXWIDTH, MAXHEIGHT, numberLayers];
+                gameFieldType = new int[MAXWIDTH, MAXHEIGHT, numberLayers];
                 for (int i = 0; i < mapWidth; i++)
                 {
                     for (int j = 0; j < mapHeight; j++)

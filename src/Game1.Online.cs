@@ -155,17 +155,17 @@ namespace Crocs_World_Construction_Kit
         /// </summary>
         private void resizeMap(int newWidth, int newHeight)
         {
-            int[,,] tempGameField = new int[251, 251, 4];
-            int[,,] tempEditorField = new int[251, 251, 4];
-            ObjectData[,] tempLayerObjectData = new ObjectData[250, 250];
-            for (int i = 0; i < 250; i++)
+            int[,,] tempGameField = new int[251, 251, numberLayers];
+            int[,,] tempEditorField = new int[251, 251, numberLayers];
+            ObjectData[,] tempLayerObjectData = new ObjectData[MAXWIDTH, MAXHEIGHT];
+            for (int i = 0; i < MAXWIDTH; i++)
             {
                 for (int j = 0; j < mapHeight; j++)
                     tempLayerObjectData[i, j] = new ObjectData();
             }
-            for (int k = 0; k < 4; k++)
+            for (int k = 0; k < numberLayers; k++)
             {
-                for (int i = 0; i < 250; i++)
+                for (int i = 0; i < MAXWIDTH; i++)
                 {
                     for (int j = 0; j < mapHeight; j++)
                     {
@@ -179,9 +179,9 @@ namespace Crocs_World_Construction_Kit
             // grows, new row j takes old row j - 1 and row 0 keeps its old content (height 20 to
             // 21: old row 19 ends at row 20). When it shrinks, new row j takes old row j + 1,
             // which drops old row 0.
-            for (int k = 0; k < 4; k++)
+            for (int k = 0; k < numberLayers; k++)
             {
-                for (int i = 0; i < 250; i++)
+                for (int i = 0; i < MAXWIDTH; i++)
                 {
                     for (int j = 0; j < newHeight; j++)
                     {

@@ -271,10 +271,10 @@ namespace Crocs_World_Construction_Kit
 
             // One ObjectData for each cell of a 250 by 250 grid, 62,500 objects, made up front so
             // no cell is null.
-            layerObjectData = new ObjectData[250, 250];
-            for (int i = 0; i < 250; i++)
+            layerObjectData = new ObjectData[MAXWIDTH, MAXHEIGHT];
+            for (int i = 0; i < MAXWIDTH; i++)
             {
-                for (int j = 0; j < 250; j++)
+                for (int j = 0; j < MAXHEIGHT; j++)
                 {
                     layerObjectData[i, j] = new ObjectData();
                 }
