@@ -21,7 +21,7 @@ namespace Crocs_World_Construction_Kit
     public partial class Game1 : Microsoft.Xna.Framework.Game
     {
         private void collisionDetection(float delta) {
-            Rectangle rectangle = getPlayerRect();
+            Rectangle playerRect = getPlayerRect();
             bool enemyBumpedOff = false;
             
             // Walks every level object once per frame. Null, invisible and already-hit slots are
@@ -37,7 +37,7 @@ namespace Crocs_World_Construction_Kit
 						double positiony = this.objects[i].positiony * (float)this.tileWidthNew + (float)this.tileWidthNew * 0.2f;
                         for (int j = 0; j < this.objects[i].length; j++) {
                             Rectangle maceRect = new Rectangle((int)positionx, (int)positiony, (int)((float)this.tileWidthNew * 0.6f), (int)((float)this.tileWidthNew * 0.6f));
-                            if (rectangle.Intersects(maceRect)) {
+                            if (playerRect.Intersects(maceRect)) {
                                 collisionDetected = true;
                                 // Setting j to length ends the loop at the first touching ball,
                                 // because one hit is enough.
@@ -79,7 +79,7 @@ namespace Crocs_World_Construction_Kit
 					// for body contact. Circles are tested against half their width as the radius
 					// around their centre offset. A mace hit counts even if the base rectangle
 					// misses.
-					if (((!this.objects[i].isCircle && enemyRect.Intersects(rectangle) && objects[i].status!=10) || (this.objects[i].isCircle && this.CircleIntersectsRect(this.objects[i].positionx + this.objects[i].deltaCenterPositionx, this.objects[i].positiony + this.objects[i].deltaCenterPositiony, this.objects[i].width * 0.5f, rectangle))) || collisionDetected) {
+					if (((!this.objects[i].isCircle && enemyRect.Intersects(playerRect) && objects[i].status!=10) || (this.objects[i].isCircle && this.CircleIntersectsRect(this.objects[i].positionx + this.objects[i].deltaCenterPositionx, this.objects[i].positiony + this.objects[i].deltaCenterPositiony, this.objects[i].width * 0.5f, playerRect))) || collisionDetected) {
 						if (this.objects[i].typ == 1) {
                             playSound(3);
                             this.objects[i].hit = true;
@@ -126,11 +126,10 @@ namespace Crocs_World_Construction_Kit
 							} else if (this.objects[i].disappearTimer > 0.15f) {
 								this.setTileGID(objects[i].positionx, (float)(this.mapHeight-objects[i].positiony), 1, const_IDDisappearingTile2);
 							}
-							float disappearTimerChange = 0f;
-							disappearTimerChange = this.objects[i].disappearTimer;
+							float disappearTimer = this.objects[i].disappearTimer;
 							// Emits a particle whenever the timer crosses a tenth of a second,
 							// about one per 0.1 s of contact no matter the frame rate.
-							if ((int)(disappearTimerChange * 10f) != (int)((disappearTimerChange - delta) * 10f)) {
+							if ((int)(disappearTimer * 10f) != (int)((disappearTimer - delta) * 10f)) {
 								this.newParticle(objects[i].positionx + (float)generator.NextDouble(), objects[i].positiony + (float)generator.NextDouble(), 0f, 0f, 7, generator.Next(3) + 1);
 							}
 						} else {

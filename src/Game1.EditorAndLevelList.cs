@@ -426,7 +426,7 @@ namespace Crocs_World_Construction_Kit
                 var result = await response.Content.ReadAsStringAsync();
                 String[] items = result.Split(';');
                 // The reply is a flat ';'-separated list with five fields per level: guid, name,
-                // vote count, vote score, version. One extra slot is allocated after the levels
+                // vote sum, vote count, version. One extra slot is allocated after the levels
                 // for the trailing big button. Example: 11 items give (10/5)+1 = 3 slots, two
                 // levels plus the button.
                 levelSelectOnline = new LevelSelectClass[((items.Length-1) / 5) + 1];
@@ -440,16 +440,16 @@ namespace Crocs_World_Construction_Kit
                         // Int32.Parse throws on a malformed field. The outer catch then ends the
                         // whole load and shows the no-internet box over the loading screen, as an
                         // online list does when there is no connection.
-                        int voteCount = Int32.Parse(items[(a * 5) + 2]);
-                        int voteScore = Int32.Parse(items[(a * 5) + 3]);
-                        if (voteScore == 0) {
-                            voteScore = 1;
+                        int voteSum = Int32.Parse(items[(a * 5) + 2]);
+                        int voteCount = Int32.Parse(items[(a * 5) + 3]);
+                        if (voteCount == 0) {
+                            voteCount = 1;
                         }
-                        // Rating is voteCount divided by voteScore, scaled to a percentage.
-                        // Example: 3 and 4 give 75. A voteScore of 0 is treated as 1, so a level
-                        // with no score shows voteCount*100 instead of throwing or dividing by
+                        // Rating is voteSum divided by voteCount, scaled to a percentage.
+                        // Example: 3 and 4 give 75. A voteCount of 0 is treated as 1, so a level
+                        // with no votes shows voteSum*100 instead of throwing or dividing by
                         // zero.
-                        levelSelectOnline[a].rating = (int)((float)voteCount/(float)voteScore*100);
+                        levelSelectOnline[a].rating = (int)((float)voteSum/(float)voteCount*100);
                         levelSelectOnline[a].version = Int32.Parse(items[(a * 5) + 4]);
                     }
 

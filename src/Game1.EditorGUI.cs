@@ -361,7 +361,7 @@ namespace Crocs_World_Construction_Kit
 		private async Task<int> editorSaveLevelData(int index)
 		{
 			// Holds the four layers per cell. The first index runs across mapWidth and the second
-			// across mapHeight, whatever the loop variables below are called.
+			// across mapHeight.
 			int[,,] layerData = new int[mapWidth, mapHeight, numberLayers];
 
 			// The editor counts rows from the bottom, so the player's row is flipped here: with
@@ -370,22 +370,22 @@ namespace Crocs_World_Construction_Kit
 			setEditorGID(editorImagePlayer.positionx, mapHeight - (float)editorImagePlayer.positiony-1, 1, const_IDCroc);
 
 
-			for (int y = 0; y < mapWidth; y++)
+			for (int x = 0; x < mapWidth; x++)
 			{
-				for (int x = 0; x < mapHeight; x++)
+				for (int y = 0; y < mapHeight; y++)
 				{
-					layerData[y, x, 0] = editorGameField[y, x, 0];
+					layerData[x, y, 0] = editorGameField[x, y, 0];
 					// Layer 1 is taken from gameField, while layers 0, 2 and 3 come from
 					// editorGameField.
-					layerData[y, x, 1] = gameField[y, x, 1];
-					layerData[y, x, 2] = editorGameField[y, x, 2];
-					layerData[y, x, 3] = editorGameField[y, x, 3];
+					layerData[x, y, 1] = gameField[x, y, 1];
+					layerData[x, y, 2] = editorGameField[x, y, 2];
+					layerData[x, y, 3] = editorGameField[x, y, 3];
 
 					// Where the editor layer 0 holds the value 2, the saved cell takes the
 					// gameField value instead of the editor one.
-					if (editorGameField[y, x, 0] == 2)
+					if (editorGameField[x, y, 0] == 2)
 					{
-						layerData[y, x, 0] = gameField[y, x, 0];
+						layerData[x, y, 0] = gameField[x, y, 0];
 					}
 				}
 			}
@@ -395,18 +395,18 @@ namespace Crocs_World_Construction_Kit
 			byte[] layer3 = new byte[(mapWidth * mapHeight)];
 			byte[] layer4 = new byte[(mapWidth * mapHeight)];
 
-			for (int y = 0; y < mapWidth; y++)
+			for (int x = 0; x < mapWidth; x++)
 			{
-				for (int x = 0; x < mapHeight; x++)
+				for (int y = 0; y < mapHeight; y++)
 				{
 					// The bytes are laid out row by row, with x moving fastest. With mapWidth 20,
 					// the cell in column 3, row 2 lands at 3 + 2 * 20 = 43. The cast to byte keeps
 					// only the low 8 bits, so each stored value must be 0..255 to survive the
 					// save.
-					layer1[y + (x * mapWidth)] = (byte)layerData[y, x, 0];
-					layer2[y + (x * mapWidth)] = (byte)layerData[y, x, 1];
-					layer3[y + (x * mapWidth)] = (byte)layerData[y, x, 2];
-					layer4[y + (x * mapWidth)] = (byte)layerData[y, x, 3];
+					layer1[x + (y * mapWidth)] = (byte)layerData[x, y, 0];
+					layer2[x + (y * mapWidth)] = (byte)layerData[x, y, 1];
+					layer3[x + (y * mapWidth)] = (byte)layerData[x, y, 2];
+					layer4[x + (y * mapWidth)] = (byte)layerData[x, y, 3];
 				}
 			}
 

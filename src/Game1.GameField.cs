@@ -132,7 +132,7 @@ namespace Crocs_World_Construction_Kit
 		{
 			int ix;
 			int iy;
-			Rectangle sourceRectangle3 = new Rectangle(0, 0, 128, 128);
+			Rectangle sourceRectangle = new Rectangle(0, 0, 128, 128);
 			ix = 0;
 			iy = 0;
 			// This is the number of tile rows above the screen when the view sits at the bottom of
@@ -166,16 +166,16 @@ namespace Crocs_World_Construction_Kit
 							// (128, 128).
 							int x = (tileGID - 1) % 11 * 128;
 							int y = ((tileGID - 1) / 11) * 128;
-							sourceRectangle3.X = x;
-							sourceRectangle3.Y = y;
+							sourceRectangle.X = x;
+							sourceRectangle.Y = y;
 							if (tileGID == const_IDWater || (tileGID >= const_firstWater && tileGID <= const_lastWater))
 							{
-								spriteBatch.Draw(mSpriteTiles[0], new Rectangle((int)(ix * tileWidthNew - offsetX % tileWidthNew), (int)(iy * tileWidthNew - (tileWidthNew - offsetY % tileWidthNew)) + canvasHeightOffset, tileWidthNew, tileWidthNew), sourceRectangle3, wc);
+								spriteBatch.Draw(mSpriteTiles[0], new Rectangle((int)(ix * tileWidthNew - offsetX % tileWidthNew), (int)(iy * tileWidthNew - (tileWidthNew - offsetY % tileWidthNew)) + canvasHeightOffset, tileWidthNew, tileWidthNew), sourceRectangle, wc);
 
 							}
 							else
 							{
-								spriteBatch.Draw(mSpriteTiles[0], new Rectangle((int)(ix * tileWidthNew - offsetX % tileWidthNew), (int)(iy * tileWidthNew - (tileWidthNew - offsetY % tileWidthNew)) + canvasHeightOffset, tileWidthNew, tileWidthNew), sourceRectangle3, Color.White);
+								spriteBatch.Draw(mSpriteTiles[0], new Rectangle((int)(ix * tileWidthNew - offsetX % tileWidthNew), (int)(iy * tileWidthNew - (tileWidthNew - offsetY % tileWidthNew)) + canvasHeightOffset, tileWidthNew, tileWidthNew), sourceRectangle, Color.White);
 							}
 						}
 
@@ -190,9 +190,9 @@ namespace Crocs_World_Construction_Kit
 							tileGID = tileGID - 132;
 							int x = (tileGID - 1) % (decorationWidth / 128) * 128;
 							int y = ((tileGID - 1) / (decorationWidth / 128)) * 128;
-							sourceRectangle3.X = x;
-							sourceRectangle3.Y = y;
-							spriteBatch.Draw(mSpriteTiles[1], new Rectangle((int)(ix * tileWidthNew - offsetX % tileWidthNew), (int)(iy * tileWidthNew - (tileWidthNew - offsetY % tileWidthNew)) + canvasHeightOffset, tileWidthNew, tileWidthNew), sourceRectangle3, Color.White);
+							sourceRectangle.X = x;
+							sourceRectangle.Y = y;
+							spriteBatch.Draw(mSpriteTiles[1], new Rectangle((int)(ix * tileWidthNew - offsetX % tileWidthNew), (int)(iy * tileWidthNew - (tileWidthNew - offsetY % tileWidthNew)) + canvasHeightOffset, tileWidthNew, tileWidthNew), sourceRectangle, Color.White);
 						}
 
 
@@ -208,8 +208,8 @@ namespace Crocs_World_Construction_Kit
 								// get x and y position of tileset item
 								int x = (tileGID - 1) % 11 * 128;
 								int y = ((tileGID - 1) / 11) * 128;
-								sourceRectangle3.X = x;
-								sourceRectangle3.Y = y;
+								sourceRectangle.X = x;
+								sourceRectangle.Y = y;
 								Color color = Color.White;
 								// Editor states are gamestate 50 and above. While water is the
 								// selected brush, game tiles are drawn at half strength so water
@@ -220,7 +220,7 @@ namespace Crocs_World_Construction_Kit
 									color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
 								}
 
-								spriteBatch.Draw(mSpriteTiles[0], new Rectangle((int)(ix * tileWidthNew - offsetX % tileWidthNew), (int)(iy * tileWidthNew - (tileWidthNew - offsetY % tileWidthNew)) + canvasHeightOffset, tileWidthNew, tileWidthNew), sourceRectangle3, color);
+								spriteBatch.Draw(mSpriteTiles[0], new Rectangle((int)(ix * tileWidthNew - offsetX % tileWidthNew), (int)(iy * tileWidthNew - (tileWidthNew - offsetY % tileWidthNew)) + canvasHeightOffset, tileWidthNew, tileWidthNew), sourceRectangle, color);
 							}
 						}
 						
@@ -233,9 +233,9 @@ namespace Crocs_World_Construction_Kit
 							// get x and y position of tileset item
 							int x = (tileGID - 1) % 11 * 128;
 							int y = ((tileGID - 1) / 11) * 128;
-							sourceRectangle3.X = x;
-							sourceRectangle3.Y = y;
-							spriteBatch.Draw(mSpriteTiles[0], new Rectangle((int)(ix * tileWidthNew - offsetX % tileWidthNew), (int)(iy * tileWidthNew - (tileWidthNew - offsetY % tileWidthNew)) + canvasHeightOffset, tileWidthNew, tileWidthNew), sourceRectangle3, Color.White);
+							sourceRectangle.X = x;
+							sourceRectangle.Y = y;
+							spriteBatch.Draw(mSpriteTiles[0], new Rectangle((int)(ix * tileWidthNew - offsetX % tileWidthNew), (int)(iy * tileWidthNew - (tileWidthNew - offsetY % tileWidthNew)) + canvasHeightOffset, tileWidthNew, tileWidthNew), sourceRectangle, Color.White);
 						}
 
 					}
@@ -310,7 +310,7 @@ namespace Crocs_World_Construction_Kit
 		{
 			int ix;
 			int iy;
-			Rectangle sourceRectangle3 = new Rectangle(0, 0, 128, 128);
+			Rectangle sourceRectangle = new Rectangle(0, 0, 128, 128);
 			ix = 0;
 			iy = 0;
 			Microsoft.Xna.Framework.Color wc = Microsoft.Xna.Framework.Color.White;
@@ -403,17 +403,17 @@ namespace Crocs_World_Construction_Kit
 							// get x and y position of tileset item
 							int x = (tileGID - 1) % 11 * 128;
 							int y = ((tileGID - 1) / 11) * 128;
-							sourceRectangle3.X = x;
-							sourceRectangle3.Y = y;
+							sourceRectangle.X = x;
+							sourceRectangle.Y = y;
 							if (tileGID == const_IDWater || (tileGID >= const_firstWater && tileGID <= const_lastWater))
 							{
-								spriteBatch.Draw(mSpriteTiles[0], new Rectangle((int)(((int)xOffsetWork) + ix * actualScale), (int)(((int)yOffsetWork) + iy * actualScale - (actualScale)), (int)actualScale, (int)actualScale), sourceRectangle3, wc);
+								spriteBatch.Draw(mSpriteTiles[0], new Rectangle((int)(((int)xOffsetWork) + ix * actualScale), (int)(((int)yOffsetWork) + iy * actualScale - (actualScale)), (int)actualScale, (int)actualScale), sourceRectangle, wc);
 							}
 							else
 							{
 								// The extra pixel on width and height covers gaps left when
 								// fractional tile positions are truncated.
-								spriteBatch.Draw(mSpriteTiles[0], new Rectangle((int)(((int)xOffsetWork) + ix * actualScale), (int)(((int)yOffsetWork) + iy * actualScale - (actualScale)), (int)actualScale + 1, (int)actualScale + 1), sourceRectangle3, Color.White);
+								spriteBatch.Draw(mSpriteTiles[0], new Rectangle((int)(((int)xOffsetWork) + ix * actualScale), (int)(((int)yOffsetWork) + iy * actualScale - (actualScale)), (int)actualScale + 1, (int)actualScale + 1), sourceRectangle, Color.White);
 							}
 
 						}
@@ -426,9 +426,9 @@ namespace Crocs_World_Construction_Kit
 							tileGID = tileGID - 132;
 							int x = (tileGID - 1) % (decorationWidth / 128) * 128;
 							int y = ((tileGID - 1) / (decorationWidth / 128)) * 128;
-							sourceRectangle3.X = x;
-							sourceRectangle3.Y = y;
-							spriteBatch.Draw(mSpriteTiles[1], new Rectangle((int)(((int)xOffsetWork) + ix * actualScale), (int)(((int)yOffsetWork) + iy * actualScale - (actualScale)), (int)actualScale + 1, (int)actualScale + 1), sourceRectangle3, Color.White);
+							sourceRectangle.X = x;
+							sourceRectangle.Y = y;
+							spriteBatch.Draw(mSpriteTiles[1], new Rectangle((int)(((int)xOffsetWork) + ix * actualScale), (int)(((int)yOffsetWork) + iy * actualScale - (actualScale)), (int)actualScale + 1, (int)actualScale + 1), sourceRectangle, Color.White);
 						
 						}
 
@@ -441,12 +441,12 @@ namespace Crocs_World_Construction_Kit
 							// get x and y position of tileset item
 							int x = (tileGID - 1) % 11 * 128;
 							int y = ((tileGID - 1) / 11) * 128;
-							sourceRectangle3.X = x;
-							sourceRectangle3.Y = y;
+							sourceRectangle.X = x;
+							sourceRectangle.Y = y;
 							Color color = Color.White;
 								
 							// Every layer is drawn one tile higher, in step with the iy - 1 lookup.
-							spriteBatch.Draw(mSpriteTiles[0], new Rectangle((int)(((int)xOffsetWork) + ix * actualScale), (int)(((int)yOffsetWork) + iy * actualScale - (actualScale)), (int)actualScale + 1, (int)actualScale + 1), sourceRectangle3, color);
+							spriteBatch.Draw(mSpriteTiles[0], new Rectangle((int)(((int)xOffsetWork) + ix * actualScale), (int)(((int)yOffsetWork) + iy * actualScale - (actualScale)), (int)actualScale + 1, (int)actualScale + 1), sourceRectangle, color);
 						}
 
 					}
@@ -750,7 +750,7 @@ namespace Crocs_World_Construction_Kit
 			return xRes;
 		}
 
-		int editorGetTileXFromPosY(int posY)
+		int editorGetTileYFromPosY(int posY)
 		{
 			int yOffset =  (int)Math.Round((double)(mapHeight * tileWidthNew - mCanvasHeight) / (double)tileWidthNew);
 			int canvasHeightOffset = mCanvasHeight % tileWidthNew - 2;

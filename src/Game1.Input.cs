@@ -453,9 +453,9 @@ namespace Crocs_World_Construction_Kit
 						if ((mouseButtonPressed == 2) || (myTouchLocation[0].State == TouchLocationState.Moved)) {
 							// The player marker is dragged only onto empty layer-1 tiles. The -1
 							// shifts line the marker up with its tile.
-							if (getTileGID (editorGetTileXFromPosX (myArrayTouchX [0]) - 1, editorGetTileXFromPosY (myArrayTouchY [0]) - 1, 1) == 0) {
+							if (getTileGID (editorGetTileXFromPosX (myArrayTouchX [0]) - 1, editorGetTileYFromPosY (myArrayTouchY [0]) - 1, 1) == 0) {
 								editorImagePlayer.positionx = editorGetTileXFromPosX (myArrayTouchX [0]) - 1;
-								editorImagePlayer.positiony = mapHeight - editorGetTileXFromPosY (myArrayTouchY [0]) - 1;
+								editorImagePlayer.positiony = mapHeight - editorGetTileYFromPosY (myArrayTouchY [0]) - 1;
 								imagePlayer.positionx = editorImagePlayer.positionx;
 								imagePlayer.positiony = editorImagePlayer.positiony;
 							}
@@ -513,7 +513,7 @@ namespace Crocs_World_Construction_Kit
 							float tempX = objects [editorObjectSelected - 1].positionx;
 							float tempY = objects [editorObjectSelected - 1].positiony;
 							objects [editorObjectSelected - 1].positionx = editorGetTileXFromPosX (myArrayTouchX [0]);
-							objects [editorObjectSelected - 1].positiony = mapHeight - editorGetTileXFromPosY (myArrayTouchY [0]) - 1;
+							objects [editorObjectSelected - 1].positiony = mapHeight - editorGetTileYFromPosY (myArrayTouchY [0]) - 1;
 							// A move is accepted only onto an empty layer-1 tile. Otherwise the
 							// position goes back to where it was.
 							if (getTileGID (objects [editorObjectSelected - 1].positionx, (mapHeight - objects [editorObjectSelected - 1].positiony - 1), 1) == 0) {
@@ -600,7 +600,7 @@ namespace Crocs_World_Construction_Kit
 						} else if ((editorComeFromMenu == false) && ((mouseButtonPressed == 1) || (mouseButtonPressed == 2) || (myTouchLocation[0].State == TouchLocationState.Pressed) || (myTouchLocation[0].State == TouchLocationState.Moved)) && (editorEraseMode != 0)) {
 							//editorfield
 							int tileX = editorGetTileXFromPosX (myArrayTouchX [0]);
-							int tileY = editorGetTileXFromPosY (myArrayTouchY [0]);
+							int tileY = editorGetTileYFromPosY (myArrayTouchY [0]);
 
 							if ((getEditorGID (tileX, tileY, 1) != const_IDPlatformHoriz) && (getEditorGID (tileX, tileY, 1) != const_IDPlatformVert)) { 
 								setEditorGID (tileX, tileY, 1, 0); 
@@ -631,13 +631,13 @@ namespace Crocs_World_Construction_Kit
 						} else if ((editorComeFromMenu == false)&&(buttonAction == false)) {
 							if ((mouseButtonPressed == 1) || (mouseButtonPressed == 2) || (myTouchLocation[0].State == TouchLocationState.Pressed) || (myTouchLocation[0].State == TouchLocationState.Moved)) {
 								int tileX = editorGetTileXFromPosX (myArrayTouchX [0]);
-								int tileY = editorGetTileXFromPosY (myArrayTouchY [0]);
+								int tileY = editorGetTileYFromPosY (myArrayTouchY [0]);
 								int gid = editorSelectedTile;
 								// Placing the croc tile moves the player start marker and clears
 								// any croc tiles, so there is only one start.
 								if (editorSelectedTile == const_IDCroc) {
 									editorImagePlayer.positionx = editorGetTileXFromPosX (myArrayTouchX [0]) - 1;
-									editorImagePlayer.positiony = mapHeight - editorGetTileXFromPosY (myArrayTouchY [0]) - 1;
+									editorImagePlayer.positiony = mapHeight - editorGetTileYFromPosY (myArrayTouchY [0]) - 1;
 									imagePlayer.positionx = editorImagePlayer.positionx;
 									imagePlayer.positiony = editorImagePlayer.positiony;
 

@@ -448,51 +448,51 @@ namespace Crocs_World_Construction_Kit
                                     {
                                         x2 = objects[a].positionx + objects[a].width;
                                     }
-                                    int shot = newObject(29, x2, objects[a].positiony + objects[a].height * 0.2f);
+                                    int shotIndex = newObject(29, x2, objects[a].positiony + objects[a].height * 0.2f);
                                     // Horizontal speed is the x distance to the player, capped at
                                     // ±8. For example, a player 12 tiles away gives dx 12, clamped
                                     // to 8. Shots are lobbed upward with dy 2.7 and then fall
                                     // under the type 29 gravity.
-                                    objects[shot].dx = (imagePlayer.positionx - objects[a].positionx) * 1f;
-                                    if (objects[shot].dx > 8f)
+                                    objects[shotIndex].dx = (imagePlayer.positionx - objects[a].positionx) * 1f;
+                                    if (objects[shotIndex].dx > 8f)
                                     {
-                                        objects[shot].dx = 8f;
+                                        objects[shotIndex].dx = 8f;
                                     }
-                                    if (objects[shot].dx < -8f)
+                                    if (objects[shotIndex].dx < -8f)
                                     {
-                                        objects[shot].dx = -8f;
+                                        objects[shotIndex].dx = -8f;
                                     }
-                                    objects[shot].dy = 2.7f;
-                                    shot = newObject(29, x2, objects[a].positiony + objects[a].height * 0.5f);
+                                    objects[shotIndex].dy = 2.7f;
+                                    shotIndex = newObject(29, x2, objects[a].positiony + objects[a].height * 0.5f);
                                     // The second shot starts lower on the body at 0.9 of the
                                     // distance, capped at ±6, and is thrown higher with dy 6.
-                                    objects[shot].dx = (imagePlayer.positionx - objects[a].positionx) * 0.9f;
-                                    if (objects[shot].dx > 6f)
+                                    objects[shotIndex].dx = (imagePlayer.positionx - objects[a].positionx) * 0.9f;
+                                    if (objects[shotIndex].dx > 6f)
                                     {
-                                        objects[shot].dx = 6f;
+                                        objects[shotIndex].dx = 6f;
                                     }
-                                    if (objects[shot].dx < -6f)
+                                    if (objects[shotIndex].dx < -6f)
                                     {
-                                        objects[shot].dx = -6f;
+                                        objects[shotIndex].dx = -6f;
                                     }
-                                    objects[shot].dy = 6f;
+                                    objects[shotIndex].dy = 6f;
                                     if (objects[a].typ2 == 1)
                                     {
                                         objects[a].typ2 = 0;
-                                        shot = newObject(29, objects[a].positionx + objects[a].width * 0.5f, objects[a].positiony + objects[a].height * 0.5f);
+                                        shotIndex = newObject(29, objects[a].positionx + objects[a].width * 0.5f, objects[a].positiony + objects[a].height * 0.5f);
                                         // This bonus shot goes almost straight up: 0.1 of the
                                         // distance, capped at ±0.5, with dy 10. It starts from the
                                         // turret center.
-                                        objects[shot].dx = (imagePlayer.positionx - objects[a].positionx) * 0.1f;
-                                        if (objects[shot].dx > 0.5f)
+                                        objects[shotIndex].dx = (imagePlayer.positionx - objects[a].positionx) * 0.1f;
+                                        if (objects[shotIndex].dx > 0.5f)
                                         {
-                                            objects[shot].dx = 0.5f;
+                                            objects[shotIndex].dx = 0.5f;
                                         }
-                                        if (objects[shot].dx < -0.5f)
+                                        if (objects[shotIndex].dx < -0.5f)
                                         {
-                                            objects[shot].dx = -0.5f;
+                                            objects[shotIndex].dx = -0.5f;
                                         }
-                                        objects[shot].dy = 10f;
+                                        objects[shotIndex].dy = 10f;
                                     }
                                     objects[a].disappearTimer = 0f;
                                 }

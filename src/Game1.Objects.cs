@@ -532,10 +532,10 @@ namespace Crocs_World_Construction_Kit
                     scale -= 0.05f;
                 }
             }
-            Vector2 Position = font.MeasureString(output);
+            Vector2 textSize = font.MeasureString(output);
             // Text is centred on x and y. The returned value is the left edge of the text at that
             // scale, and it moves by the shadow offset when bitmapFont is set.
-            int correctedPositionX = (int)(x - (int)((Position.X) / 2) * scale);
+            int correctedPositionX = (int)(x - (int)((textSize.X) / 2) * scale);
             if (bitmapFont == true)
             {
                 // The shadow colour follows the text colour. textColor2 and textColor3 get their
@@ -545,12 +545,12 @@ namespace Crocs_World_Construction_Kit
                     bgColor = textColorBG2;
                 if (c == textColor3)
                     bgColor = textColorBG3;
-                correctedPositionX = (int)(x - (int)((Position.X) / 2 - 4*scaleFactor) * scale);
+                correctedPositionX = (int)(x - (int)((textSize.X) / 2 - 4*scaleFactor) * scale);
                 // The shadow is drawn first, 4 * scaleFactor up and left of the text before
                 // scaling, so the main text lies on top of it.
-                spriteBatch.DrawString(font, output, new Vector2((int)(x - (int)((Position.X) / 2 - 4 * scaleFactor) * scale), y - (int)((Position.Y) / 2 - 4 * scaleFactor) * scale), bgColor, 0.0f, new Vector2(0, 0), scale, SpriteEffects.None, 0.0f);
+                spriteBatch.DrawString(font, output, new Vector2((int)(x - (int)((textSize.X) / 2 - 4 * scaleFactor) * scale), y - (int)((textSize.Y) / 2 - 4 * scaleFactor) * scale), bgColor, 0.0f, new Vector2(0, 0), scale, SpriteEffects.None, 0.0f);
             }
-            spriteBatch.DrawString(font, output, new Vector2((int)(x - (int)((Position.X) / 2) * scale), y - (int)((Position.Y) / 2) * scale), c, 0.0f, new Vector2(0, 0), scale, SpriteEffects.None, 0.0f);
+            spriteBatch.DrawString(font, output, new Vector2((int)(x - (int)((textSize.X) / 2) * scale), y - (int)((textSize.Y) / 2) * scale), c, 0.0f, new Vector2(0, 0), scale, SpriteEffects.None, 0.0f);
                 
             return correctedPositionX;
         }
@@ -623,7 +623,7 @@ namespace Crocs_World_Construction_Kit
                     scale = scale * maxWidth / (font.MeasureString(output).X * scale);
                 }
             }
-            Vector2 Position = font.MeasureString(output);
+            Vector2 textSize = font.MeasureString(output);
 
             if (bitmapFont == true)
             {
@@ -632,9 +632,9 @@ namespace Crocs_World_Construction_Kit
                     bgColor = textColorBG2;
                 // Only textColor2 gets its own shadow colour here. textColor3 falls back to
                 // textColorBG1.
-                spriteBatch.DrawString(font, output, new Vector2((int)(x + 4 * scaleFactor * scale), y - (int)((Position.Y) / 2 - 4 * scaleFactor) * scale), bgColor, 0.0f, new Vector2(0, 0), scale, SpriteEffects.None, 0.0f);
+                spriteBatch.DrawString(font, output, new Vector2((int)(x + 4 * scaleFactor * scale), y - (int)((textSize.Y) / 2 - 4 * scaleFactor) * scale), bgColor, 0.0f, new Vector2(0, 0), scale, SpriteEffects.None, 0.0f);
             }
-            spriteBatch.DrawString(font, output, new Vector2(x, y - (int)((Position.Y) / 2) * scale), c, 0.0f, new Vector2(0, 0), scale, SpriteEffects.None, 0.0f);
+            spriteBatch.DrawString(font, output, new Vector2(x, y - (int)((textSize.Y) / 2) * scale), c, 0.0f, new Vector2(0, 0), scale, SpriteEffects.None, 0.0f);
         }
 
         /// <summary>
@@ -651,7 +651,7 @@ namespace Crocs_World_Construction_Kit
                     scale = scale * maxWidth / (font.MeasureString(output).X * scale);
                 }
             }
-            Vector2 Position = font.MeasureString(output);
+            Vector2 textSize = font.MeasureString(output);
 
             if (bitmapFont == true)
             {
@@ -660,9 +660,9 @@ namespace Crocs_World_Construction_Kit
                     bgColor = textColorBG2;
                 // The shadow offset of 4 * scaleFactor is added after scaling here, while drawText
                 // applies it before scaling.
-                spriteBatch.DrawString(font, output, new Vector2((int)(x - (int)Position.X * scale + 4 * scaleFactor), y - (int)((Position.Y) / 2) * scale + 4 * scaleFactor), bgColor, 0.0f, new Vector2(0, 0), scale, SpriteEffects.None, 0.0f);
+                spriteBatch.DrawString(font, output, new Vector2((int)(x - (int)textSize.X * scale + 4 * scaleFactor), y - (int)((textSize.Y) / 2) * scale + 4 * scaleFactor), bgColor, 0.0f, new Vector2(0, 0), scale, SpriteEffects.None, 0.0f);
             }
-            spriteBatch.DrawString(font, output, new Vector2((int)(x - (int)Position.X * scale), y - (int)((Position.Y) / 2) * scale), c, 0.0f, new Vector2(0, 0), scale, SpriteEffects.None, 0.0f);
+            spriteBatch.DrawString(font, output, new Vector2((int)(x - (int)textSize.X * scale), y - (int)((textSize.Y) / 2) * scale), c, 0.0f, new Vector2(0, 0), scale, SpriteEffects.None, 0.0f);
         }
 
         //sound

@@ -580,7 +580,7 @@ namespace Crocs_World_Construction_Kit
             if (typ == 1) { 
             setTileGID((int)posX, (int)posY, 1, 0);
             if (getTileGID(posX,posY-1,3) != 0) setTileGID((int)posX, (int)posY - 1, 3, 0);
-            Rectangle endImagePlayer = new Rectangle((int)(posX * tileWidthNew), (int)(((mapHeight - (int)posY)) * tileWidthNew), tileWidthNew , tileWidthNew);
+            Rectangle blockRect = new Rectangle((int)(posX * tileWidthNew), (int)(((mapHeight - (int)posY)) * tileWidthNew), tileWidthNew , tileWidthNew);
                     for (int loop = 0; loop < objects.Length; loop++)
                     {
                     if (objects[loop] != null)
@@ -589,7 +589,7 @@ namespace Crocs_World_Construction_Kit
                         {
                             if (objects[loop].killsPlayer == true)
                             {
-                                if (getObjectRect(loop).Intersects(endImagePlayer))
+                                if (getObjectRect(loop).Intersects(blockRect))
                                 {
                                     objects[loop].hit = true;
                                     score += 30;
