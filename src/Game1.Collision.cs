@@ -85,7 +85,7 @@ namespace Crocs_World_Construction_Kit
                             this.objects[i].hit = true;
                             this.objects[i].visible = false;
                             this.score += 10L;
-                            newAnimatedItem((float)(this.objects[i].positionx * tileWidthNew) - offsetX - (float)mSpriteObjects[0,0].Width * scaleFactor * 0.5f, (float)(mCanvasHeight-(this.objects[i].positiony * tileWidthNew) + offsetY - (float)mSpriteObjects[0,0].Height * scaleFactor * 0.5f), (int)((float)mCanvasWidth - (float)mSpriteGUILives.Width * scaleFactor * 2.1f), (float)mSpriteGUILives.Width * scaleFactor * 0.05f);
+                            newAnimatedItem(this.objects[i].positionx * tileWidthNew - offsetX - (float)mSpriteObjects[0,0].Width * scaleFactor * 0.5f, (mCanvasHeight-(this.objects[i].positiony * tileWidthNew) + offsetY - (float)mSpriteObjects[0,0].Height * scaleFactor * 0.5f), (int)((float)mCanvasWidth - (float)mSpriteGUILives.Width * scaleFactor * 2.1f), (float)mSpriteGUILives.Width * scaleFactor * 0.05f);
 							this.jewelsCollected++;
                             bonus++;
                             // Every 100 gems give an extra life, and the counter restarts at 0.
@@ -116,15 +116,15 @@ namespace Crocs_World_Construction_Kit
 							if (this.objects[i].disappearTimer > 0.6f) {
 								// Tile rows are counted from the top, while object positiony is
 								// counted from the bottom, hence mapHeight minus positiony.
-								this.setTileGID(objects[i].positionx, (float)(this.mapHeight-objects[i].positiony), 1, 0);
+								this.setTileGID(objects[i].positionx, this.mapHeight-objects[i].positiony, 1, 0);
 								imagePlayer.lockJump = true;
 								this.objects[i].visible = false;
 							} else if (this.objects[i].disappearTimer > 0.45f) {
-								this.setTileGID(objects[i].positionx, (float)(this.mapHeight-objects[i].positiony), 1, const_IDDisappearingTile4);
+								this.setTileGID(objects[i].positionx, this.mapHeight-objects[i].positiony, 1, const_IDDisappearingTile4);
 							} else if (this.objects[i].disappearTimer > 0.3f) {
-								this.setTileGID(objects[i].positionx, (float)(this.mapHeight-objects[i].positiony), 1, const_IDDisappearingTile3);
+								this.setTileGID(objects[i].positionx, this.mapHeight-objects[i].positiony, 1, const_IDDisappearingTile3);
 							} else if (this.objects[i].disappearTimer > 0.15f) {
-								this.setTileGID(objects[i].positionx, (float)(this.mapHeight-objects[i].positiony), 1, const_IDDisappearingTile2);
+								this.setTileGID(objects[i].positionx, this.mapHeight-objects[i].positiony, 1, const_IDDisappearingTile2);
 							}
 							float disappearTimer = this.objects[i].disappearTimer;
 							// Emits a particle whenever the timer crosses a tenth of a second,
@@ -137,7 +137,7 @@ namespace Crocs_World_Construction_Kit
 							// y by more than half its height. Non-boss enemies also need the
 							// player to be falling (dy < 0). Bosses count even when the player is
 							// not falling.
-							if (this.objects[i].canBeJumpedOn && ((!this.objects[i].isEndBoss && imagePlayer.dy < 0f) || this.objects[i].isEndBoss) && this.oldPlayerY * (float)this.tileWidthNew > (float)this.objects[i].oldPosY * (float)this.tileWidthNew + (float)enemyRect.Height * 0.5f) {
+							if (this.objects[i].canBeJumpedOn && ((!this.objects[i].isEndBoss && imagePlayer.dy < 0f) || this.objects[i].isEndBoss) && this.oldPlayerY * (float)this.tileWidthNew > this.objects[i].oldPosY * (float)this.tileWidthNew + (float)enemyRect.Height * 0.5f) {
 								// Types 9 and 19 are carried as platforms rather than hurt. Type
 								// 19 never reaches here, because it is caught by the
 								// crumbling-tile branch above.

@@ -133,7 +133,7 @@ namespace Crocs_World_Construction_Kit
                 {
                     // credits dialogue
                     // render textbox
-                    spriteBatch.Draw(pixel, new Rectangle(0, 0, (int)(mCanvasWidth), (int)(mCanvasHeight)), new Color(0, 0, 0, 120));
+                    spriteBatch.Draw(pixel, new Rectangle(0, 0, mCanvasWidth, mCanvasHeight), new Color(0, 0, 0, 120));
                     // The seven credit lines are spaced 0.7 of a button height apart and start two
                     // button heights above the centre. A gap of about 4.2 button heights in total
                     // stays below the centre.
@@ -157,7 +157,7 @@ namespace Crocs_World_Construction_Kit
                 {
                     // settings dialogue
                     // render textbox
-                    spriteBatch.Draw(pixel, new Rectangle(0, 0, (int)(mCanvasWidth), (int)(mCanvasHeight)), new Color(0, 0, 0, 120));
+                    spriteBatch.Draw(pixel, new Rectangle(0, 0, mCanvasWidth, mCanvasHeight), new Color(0, 0, 0, 120));
                     // The two toggles sit at 40% of the height. The sound toggle ends above that
                     // line and the music toggle starts 0.2 of a button height below it.
                     int sposy = (int)(mCanvasHeight * 0.4f);
@@ -185,7 +185,7 @@ namespace Crocs_World_Construction_Kit
                 {
                     // level selection
                     // render textbox
-                    spriteBatch.Draw(pixel, new Rectangle(0, 0, (int)(mCanvasWidth), (int)(mCanvasHeight)), new Color(0, 0, 0, 120));
+                    spriteBatch.Draw(pixel, new Rectangle(0, 0, mCanvasWidth, mCanvasHeight), new Color(0, 0, 0, 120));
                     // render back button
                     rectButton[0] = new Rectangle((int)(mSpriteGUIButtonCredits.Width * scaleFactor * 0.3), (int)(mHeight - mSpriteGUIButtonCredits.Height * scaleFactor), (int)(mSpriteGUIButtonCredits.Width * scaleFactor), (int)(mSpriteGUIButtonCredits.Height * scaleFactor));
                     // The back button must be index 0 here. drawMenu(1) draws only that index, and
@@ -274,7 +274,7 @@ namespace Crocs_World_Construction_Kit
                 {
                     // share map
                     // background
-                    spriteBatch.Draw(pixel, new Rectangle(0, 0, (int)(mCanvasWidth), (int)(mCanvasHeight)), new Color(0, 0, 0, 120));
+                    spriteBatch.Draw(pixel, new Rectangle(0, 0, mCanvasWidth, mCanvasHeight), new Color(0, 0, 0, 120));
                     // render back button
                     rectButton[0] = new Rectangle((int)(mSpriteGUIButtonCredits.Width * scaleFactor * 0.3), (int)(mHeight - mSpriteGUIButtonCredits.Height * scaleFactor), (int)(mSpriteGUIButtonCredits.Width * scaleFactor), (int)(mSpriteGUIButtonCredits.Height * scaleFactor));
                     // The back button is set here but drawn only by the drawMenu calls below. In
@@ -282,7 +282,7 @@ namespace Crocs_World_Construction_Kit
                     mSpriteMenuButtons[0] = mSpriteGUIButtonBack;
                     // menu background
                     // render textbox
-                    spriteBatch.Draw(pixel, new Rectangle(0, 0, (int)(mCanvasWidth), (int)(mCanvasHeight)), new Color(0, 0, 0, 120));
+                    spriteBatch.Draw(pixel, new Rectangle(0, 0, mCanvasWidth, mCanvasHeight), new Color(0, 0, 0, 120));
                     // The popup board is centred on the canvas.
                     Rectangle rectSharePopup = new Rectangle((int)(mCanvasWidth * 0.5 - mSpriteGUIDisplayboard.Width * 0.5 * scaleFactor), (int)(mCanvasHeight * 0.5 - mSpriteGUIDisplayboard.Height * 0.5 * scaleFactor), (int)(mSpriteGUIDisplayboard.Width * scaleFactor), (int)(mSpriteGUIDisplayboard.Height * scaleFactor));
                     // publishPercentage is the upload progress. Exactly 100 means success. Any
@@ -321,7 +321,7 @@ namespace Crocs_World_Construction_Kit
                 else if (menustate == 5)
                 {
                     // render textbox
-                    spriteBatch.Draw(pixel, new Rectangle(0, 0, (int)(mCanvasWidth), (int)(mCanvasHeight)), new Color(0, 0, 0, 120));
+                    spriteBatch.Draw(pixel, new Rectangle(0, 0, mCanvasWidth, mCanvasHeight), new Color(0, 0, 0, 120));
                     // render back button
                     rectButton[0] = new Rectangle((int)(mSpriteGUIButtonCredits.Width * scaleFactor * 0.3), (int)(mHeight - mSpriteGUIButtonCredits.Height * scaleFactor), (int)(mSpriteGUIButtonCredits.Width * scaleFactor), (int)(mSpriteGUIButtonCredits.Height * scaleFactor));
                     // Downloading has no popup. The back button and the shared loading overlay at
@@ -337,7 +337,7 @@ namespace Crocs_World_Construction_Kit
                 if (menustate == 6)
                 {
                     // render textbox
-                    spriteBatch.Draw(pixel, new Rectangle(0, 0, (int)(mCanvasWidth), (int)(mCanvasHeight)), new Color(0, 0, 0, 120));
+                    spriteBatch.Draw(pixel, new Rectangle(0, 0, mCanvasWidth, mCanvasHeight), new Color(0, 0, 0, 120));
                     // While loading, this draws its own wheel instead of the list. Because
                     // showLoadingScreen is true, the shared overlay below draws a second wheel in
                     // the same place.
@@ -421,7 +421,7 @@ namespace Crocs_World_Construction_Kit
                             else
                             {
                                 // render loading wheel
-                                Rectangle loadRect = new Rectangle((int)(levelSelectOnline[i].getRectTextfield(dragOffsetY).Center.X), (int)(levelSelectOnline[i].getRect(dragOffsetY).Center.Y), (int)(mSpriteEditorWheel.Width * scaleFactor * 0.25), (int)(mSpriteEditorWheel.Height * scaleFactor * 0.25));
+                                Rectangle loadRect = new Rectangle(levelSelectOnline[i].getRectTextfield(dragOffsetY).Center.X, levelSelectOnline[i].getRect(dragOffsetY).Center.Y, (int)(mSpriteEditorWheel.Width * scaleFactor * 0.25), (int)(mSpriteEditorWheel.Height * scaleFactor * 0.25));
                                 // The walk animation moves one frame every 100 ms and loops over 7
                                 // frames. mSpritePlayerWalk must have at least 7 entries.
                                 int walking = (int)(gameTime.TotalGameTime.TotalMilliseconds / 100) % 7;
@@ -452,7 +452,7 @@ namespace Crocs_World_Construction_Kit
                         spriteBatch.Draw(mSpriteEditorWheel, loadRect, null, Color.White, (float)gameTime.TotalGameTime.TotalMilliseconds / 300, new Vector2(mSpriteEditorWheel.Width * 0.5f, mSpriteEditorWheel.Height * 0.5f), SpriteEffects.None, 0);
                         // Text scale is a flat 1.0 and is not multiplied by scaleFactor, unlike
                         // most text on this screen.
-                        drawText(textLoadingScreen, (int)loadRect.X, (int)(loadRect.Y - loadRect.Height * 0.6), Color.White, Font2, 1.0f, (int)(loadRect.Width * 1.2));
+                        drawText(textLoadingScreen, loadRect.X, (int)(loadRect.Y - loadRect.Height * 0.6), Color.White, Font2, 1.0f, (int)(loadRect.Width * 1.2));
                     }
                 }// end of menustate 6
                 else if (menustate == 7)
@@ -461,7 +461,7 @@ namespace Crocs_World_Construction_Kit
                     if (!showLoadingScreen)
                     {
                         // render textbox
-                        spriteBatch.Draw(pixel, new Rectangle(0, 0, (int)(mCanvasWidth), (int)(mCanvasHeight)), new Color(0, 0, 0, 120));
+                        spriteBatch.Draw(pixel, new Rectangle(0, 0, mCanvasWidth, mCanvasHeight), new Color(0, 0, 0, 120));
                         // create online mode popup background
                         Rectangle popupRect = new Rectangle((int)(mCanvasWidth * 0.5 - mSpriteOnlineModeContainer.Width * 0.5 * scaleFactor), (int)(mHeight * 0.5 - mSpriteOnlineModeContainer.Height * scaleFactor * 0.55), (int)(mSpriteOnlineModeContainer.Width * scaleFactor), (int)(mSpriteOnlineModeContainer.Height * scaleFactor));
                         // The popup is centred on mHeight, not the full canvas. That leaves room
@@ -482,17 +482,17 @@ namespace Crocs_World_Construction_Kit
                         mSpriteMenuIcons[1] = mSpriteOnlineModeIconRated;
                         rectIcon[1] = new Rectangle((int)(rectButton[1].X + rectButton[1].Width * 0.15f - mSpriteMenuIcons[1].Width * 0.5f * scaleFactor), (int)(rectButton[1].Y + rectButton[1].Height * 0.5f - mSpriteMenuIcons[1].Height * 0.5f * scaleFactor), (int)(mSpriteMenuIcons[1].Width * scaleFactor), (int)(mSpriteMenuIcons[1].Height * scaleFactor));
                         // The gap between columns is 5% of a button width.
-                        rectButton[3] = new Rectangle((int)(rectButton[0].X + mSpriteOnlineModeButton.Width * scaleFactor * 1.05), (int)rectButton[0].Y, (int)(mSpriteOnlineModeButton.Width * scaleFactor), (int)(mSpriteOnlineModeButton.Height * scaleFactor));
+                        rectButton[3] = new Rectangle((int)(rectButton[0].X + mSpriteOnlineModeButton.Width * scaleFactor * 1.05), rectButton[0].Y, (int)(mSpriteOnlineModeButton.Width * scaleFactor), (int)(mSpriteOnlineModeButton.Height * scaleFactor));
                         mSpriteMenuButtons[3] = mSpriteOnlineModeButton;
                         mSpriteMenuIcons[3] = mSpriteOnlineModeIconPopular;
                         rectIcon[3] = new Rectangle((int)(rectButton[3].X + rectButton[3].Width * 0.15f - mSpriteMenuIcons[3].Width * 0.5f * scaleFactor), (int)(rectButton[3].Y + rectButton[3].Height * 0.5f - mSpriteMenuIcons[3].Height * 0.5f * scaleFactor), (int)(mSpriteMenuIcons[3].Width * scaleFactor), (int)(mSpriteMenuIcons[3].Height * scaleFactor));
                         // Button 4 takes X from button 3 and Y from button 1, which completes the
                         // grid.
-                        rectButton[4] = new Rectangle((int)(rectButton[3].X), (int)(rectButton[1].Y), (int)(mSpriteOnlineModeButton.Width * scaleFactor), (int)(mSpriteOnlineModeButton.Height * scaleFactor));
+                        rectButton[4] = new Rectangle(rectButton[3].X, rectButton[1].Y, (int)(mSpriteOnlineModeButton.Width * scaleFactor), (int)(mSpriteOnlineModeButton.Height * scaleFactor));
                         mSpriteMenuButtons[4] = mSpriteOnlineModeButton;
                         mSpriteMenuIcons[4] = mSpriteOnlineModeIconLatest;
                         rectIcon[4] = new Rectangle((int)(rectButton[4].X + rectButton[4].Width * 0.15f - mSpriteMenuIcons[4].Width * 0.5f * scaleFactor), (int)(rectButton[4].Y + rectButton[4].Height * 0.5f - mSpriteMenuIcons[4].Height * 0.5f * scaleFactor), (int)(mSpriteMenuIcons[4].Width * scaleFactor), (int)(mSpriteMenuIcons[4].Height * scaleFactor));
-                        rectButton[5] = new Rectangle((int)(rectButton[3].X + mSpriteOnlineModeButton.Width * scaleFactor * 1.05), (int)(rectButton[0].Y), (int)(mSpriteOnlineModeButtonRandom.Width * scaleFactor), (int)(mSpriteOnlineModeButtonRandom.Height * scaleFactor));
+                        rectButton[5] = new Rectangle((int)(rectButton[3].X + mSpriteOnlineModeButton.Width * scaleFactor * 1.05), rectButton[0].Y, (int)(mSpriteOnlineModeButtonRandom.Width * scaleFactor), (int)(mSpriteOnlineModeButtonRandom.Height * scaleFactor));
                         mSpriteMenuButtons[5] = mSpriteOnlineModeButtonRandom;
                         mSpriteMenuIcons[5] = mSpriteOnlineModeIconRandom;
                         // The random icon is centred horizontally and placed at 30% of the height.
@@ -542,7 +542,7 @@ namespace Crocs_World_Construction_Kit
                         }
                         else
                         {
-                            Rectangle loadRect = new Rectangle((int)(popupRect.Center.X), (int)(popupRect.Y + popupRect.Height * 0.25), (int)(mSpriteEditorWheel.Width * scaleFactor * 0.25), (int)(mSpriteEditorWheel.Height * scaleFactor * 0.25));
+                            Rectangle loadRect = new Rectangle(popupRect.Center.X, (int)(popupRect.Y + popupRect.Height * 0.25), (int)(mSpriteEditorWheel.Width * scaleFactor * 0.25), (int)(mSpriteEditorWheel.Height * scaleFactor * 0.25));
                             int walking = (int)(gameTime.TotalGameTime.TotalMilliseconds / 100) % 7;
                             spriteBatch.Draw(mSpritePlayerWalk[walking], new Rectangle((int)(loadRect.X - mSpritePlayerWalk[0].Width * scaleFactor * 0.125), (int)(loadRect.Y + loadRect.Height * 0.1 - mSpritePlayerWalk[0].Height * 0.125 * scaleFactor), (int)(mSpritePlayerWalk[0].Width * 0.25 * scaleFactor), (int)(mSpritePlayerWalk[0].Height * 0.25 * scaleFactor)), Color.White);
                             spriteBatch.Draw(mSpriteEditorWheel, loadRect, null, Color.White, (float)gameTime.TotalGameTime.TotalMilliseconds / 300, new Vector2(mSpriteEditorWheel.Width * 0.5f, mSpriteEditorWheel.Height * 0.5f), SpriteEffects.None, 0);
@@ -582,7 +582,7 @@ namespace Crocs_World_Construction_Kit
                 {
                     // search maps
                     // background
-                    spriteBatch.Draw(pixel, new Rectangle(0, 0, (int)(mCanvasWidth), (int)(mCanvasHeight)), new Color(0, 0, 0, 120));
+                    spriteBatch.Draw(pixel, new Rectangle(0, 0, mCanvasWidth, mCanvasHeight), new Color(0, 0, 0, 120));
                     // The search form reuses the level row background as its panel, centred on the
                     // canvas.
                     Rectangle rectSearchmenu = new Rectangle((int)(mCanvasWidth * 0.5 - mSpriteLevelSelectBackground.Width * 0.5 * scaleFactor), (int)(mCanvasHeight * 0.5 - mSpriteLevelSelectBackground.Height * 0.5 * scaleFactor), (int)(mSpriteLevelSelectBackground.Width * scaleFactor), (int)(mSpriteLevelSelectBackground.Height * scaleFactor));
@@ -591,13 +591,13 @@ namespace Crocs_World_Construction_Kit
                     // headline 1
                     drawTextRightAligned(loader.GetText(Resource.String.Message_Map_Name), rectLevelInput.X, (int)(rectLevelInput.Y + rectLevelInput.Height * 0.5), textColor2, Font1, 1.0f * scaleFactor, (int)(rectSearchmenu.Width * 0.2));
                     // create a button to confirm selection
-                    rectButton[0] = new Rectangle((int)(rectLevelInput.X + rectLevelInput.Width + mSpriteLevelButtonTextfieldEdit.Width * scaleFactor * 0.25), (int)(rectLevelInput.Y), (int)(mSpriteLevelButtonTextfieldEdit.Width * scaleFactor), (int)(mSpriteLevelButtonTextfieldEdit.Height * scaleFactor));
+                    rectButton[0] = new Rectangle((int)(rectLevelInput.X + rectLevelInput.Width + mSpriteLevelButtonTextfieldEdit.Width * scaleFactor * 0.25), rectLevelInput.Y, (int)(mSpriteLevelButtonTextfieldEdit.Width * scaleFactor), (int)(mSpriteLevelButtonTextfieldEdit.Height * scaleFactor));
                     mSpriteMenuButtons[0] = mSpriteLevelButtonTextfieldEdit;
                     Rectangle rectLevelInput2 = new Rectangle((int)(rectSearchmenu.X + rectSearchmenu.Width * 0.25), (int)(rectSearchmenu.Y + rectSearchmenu.Height * 0.35), (int)(mSpriteLevelTextbox.Width * 1.3 * scaleFactor), (int)(mSpriteLevelTextbox.Height * scaleFactor));
                     // headline 2
                     drawTextRightAligned(loader.GetText(Resource.String.Message_Map_ID), rectLevelInput2.X, (int)(rectLevelInput2.Y + rectLevelInput2.Height * 0.5), textColor2, Font1, 1.0f * scaleFactor, (int)(rectSearchmenu.Width * 0.2));
                     // create a button to confirm selection
-                    rectButton[1] = new Rectangle((int)(rectLevelInput2.X + rectLevelInput2.Width + mSpriteLevelButtonTextfieldEdit.Width * scaleFactor * 0.25), (int)(rectLevelInput2.Y), (int)(mSpriteLevelButtonTextfieldEdit.Width * scaleFactor), (int)(mSpriteLevelButtonTextfieldEdit.Height * scaleFactor));
+                    rectButton[1] = new Rectangle((int)(rectLevelInput2.X + rectLevelInput2.Width + mSpriteLevelButtonTextfieldEdit.Width * scaleFactor * 0.25), rectLevelInput2.Y, (int)(mSpriteLevelButtonTextfieldEdit.Width * scaleFactor), (int)(mSpriteLevelButtonTextfieldEdit.Height * scaleFactor));
                     mSpriteMenuButtons[1] = mSpriteLevelButtonTextfieldEdit;
                     // render back button
                     rectButton[2] = new Rectangle((int)(mSpriteGUIButtonCredits.Width * scaleFactor * 0.3), (int)(mHeight - mSpriteGUIButtonCredits.Height * scaleFactor), (int)(mSpriteGUIButtonCredits.Width * scaleFactor), (int)(mSpriteGUIButtonCredits.Height * scaleFactor));
@@ -614,10 +614,10 @@ namespace Crocs_World_Construction_Kit
                     // sprites in slots 4 and 5.
                     drawMenu(6);
                     // fill in the search strings
-                    drawTextLeftAligned(searchStringLevelname, (int)(rectButton[4].X + rectButton[4].Width * 0.05), (int)(rectButton[4].Y + rectButton[4].Height * 0.5), textColor1, Font1, 1f * scaleFactor, (int)rectButton[4].Width);
-                    drawTextLeftAligned(searchStringMapID, (int)(rectButton[5].X + rectButton[5].Width * 0.05), (int)(rectButton[5].Y + rectButton[5].Height * 0.5), textColor1, Font1, 1f * scaleFactor, (int)rectButton[5].Width);
+                    drawTextLeftAligned(searchStringLevelname, (int)(rectButton[4].X + rectButton[4].Width * 0.05), (int)(rectButton[4].Y + rectButton[4].Height * 0.5), textColor1, Font1, 1f * scaleFactor, rectButton[4].Width);
+                    drawTextLeftAligned(searchStringMapID, (int)(rectButton[5].X + rectButton[5].Width * 0.05), (int)(rectButton[5].Y + rectButton[5].Height * 0.5), textColor1, Font1, 1f * scaleFactor, rectButton[5].Width);
                     // render string on the buttons
-                    drawText(loader.GetText(Resource.String.Message_Search), (int)(rectButton[3].X + rectButton[3].Width * 0.5), (int)(rectButton[3].Y + rectButton[3].Height * 0.5), textColor1, Font1, 1f * scaleFactor, (int)rectButton[3].Width);
+                    drawText(loader.GetText(Resource.String.Message_Search), (int)(rectButton[3].X + rectButton[3].Width * 0.5), (int)(rectButton[3].Y + rectButton[3].Height * 0.5), textColor1, Font1, 1f * scaleFactor, rectButton[3].Width);
 
                 }// end of menustate 8
 
@@ -631,7 +631,7 @@ namespace Crocs_World_Construction_Kit
                     int walking = (int)(gameTime.TotalGameTime.TotalMilliseconds / 100) % 7;
                     spriteBatch.Draw(mSpritePlayerWalk[walking], new Rectangle((int)(loadRect.X - mSpritePlayerWalk[0].Width * scaleFactor * 0.5), (int)(loadRect.Y + loadRect.Height * 0.1 - mSpritePlayerWalk[0].Height * 0.5 * scaleFactor), (int)(mSpritePlayerWalk[0].Width * scaleFactor), (int)(mSpritePlayerWalk[0].Height * scaleFactor)), Color.White);
                     spriteBatch.Draw(mSpriteEditorWheel, loadRect, null, Color.White, (float)gameTime.TotalGameTime.TotalMilliseconds / 300, new Vector2(mSpriteEditorWheel.Width * 0.5f, mSpriteEditorWheel.Height * 0.5f), SpriteEffects.None, 0);
-                    drawText(textLoadingScreen, (int)loadRect.X, (int)(loadRect.Y - loadRect.Height * 0.6), Color.White, Font2, 1.0f, (int)(loadRect.Width * 1.2));
+                    drawText(textLoadingScreen, loadRect.X, (int)(loadRect.Y - loadRect.Height * 0.6), Color.White, Font2, 1.0f, (int)(loadRect.Width * 1.2));
                 }
             }
             else
@@ -744,7 +744,7 @@ namespace Crocs_World_Construction_Kit
                 else if (gamestate == 5)
                 {
                     // pause menu
-                    spriteBatch.Draw(pixel, new Rectangle(0, 0, (int)(mCanvasWidth), (int)(mCanvasHeight)), new Color(0, 0, 0, 120));
+                    spriteBatch.Draw(pixel, new Rectangle(0, 0, mCanvasWidth, mCanvasHeight), new Color(0, 0, 0, 120));
                     // The board is centred. Its title sits 38% of the board height above the
                     // centre.
                     spriteBatch.Draw(mSpriteGUIDisplayboard2, new Rectangle((int)(mCanvasWidth * 0.5 - mSpriteGUIDisplayboard2.Width * scaleFactor * 0.5), (int)(mCanvasHeight * 0.5 - mSpriteGUIDisplayboard2.Height * scaleFactor * 0.5), (int)(mSpriteGUIDisplayboard2.Width * scaleFactor), (int)(mSpriteGUIDisplayboard2.Height * scaleFactor)), Color.White);
@@ -779,7 +779,7 @@ namespace Crocs_World_Construction_Kit
             if (showMessageBox > 0)
             {
                 // render message box
-                spriteBatch.Draw(pixel, new Rectangle(0, 0, (int)(mCanvasWidth), (int)(mCanvasHeight)), new Color(0, 0, 0, 120));
+                spriteBatch.Draw(pixel, new Rectangle(0, 0, mCanvasWidth, mCanvasHeight), new Color(0, 0, 0, 120));
                 Rectangle rectMessageBox = new Rectangle((int)(mCanvasWidth * 0.5 - mSpriteGUIDisplayboard.Width * 0.5 * scaleFactor), (int)(mCanvasHeight * 0.5 - mSpriteGUIDisplayboard.Height * 0.5 * scaleFactor), (int)(mSpriteGUIDisplayboard.Width * scaleFactor), (int)(mSpriteGUIDisplayboard.Height * scaleFactor));
                 spriteBatch.Draw(mSpriteGUIDisplayboard, rectMessageBox, Color.White);
                 // With two buttons, button 0 ends 10% of its width left of centre, mirroring
@@ -829,7 +829,7 @@ namespace Crocs_World_Construction_Kit
 				// The logo stays fully visible for 2 seconds, then fades over the third. For
 				// example, logoTimer 2500 gives alpha 127.5, which becomes 127.
 				float alpha = 255;
-				if (logoTimer > 2000) alpha = 255 * (float)(1 - (logoTimer - 2000) / 1000f);
+				if (logoTimer > 2000) alpha = 255 * (1 - (logoTimer - 2000) / 1000f);
 				// All four channels are scaled by alpha. This fades the logo to transparent with
 				// premultiplied alpha, not just darker.
 				Color drawColor = new Color((int)alpha,(int)alpha,(int)alpha,(int)alpha);

@@ -501,7 +501,7 @@ namespace Crocs_World_Construction_Kit
        // The bar and its source rectangle are both cut to the energy fraction. For example, energy
        // 3 of maxEnergy 12 gives 0.25, so a quarter of the bar is shown. The bar is skipped once
        // energy reaches 0.
-       float energyfactor = (float)objects[i].energy / (float)objects[i].maxEnergy;
+       float energyfactor = objects[i].energy / objects[i].maxEnergy;
        // Both bar layers use the same centred origin, so the filled part shrinks toward the left
        // edge of the frame drawn by mSpriteEnergybar1.
        spriteBatch.Draw(mSpriteEnergybar2, new Rectangle((int)(objects[i].positionx * tileWidthNew - offsetX + (objects[i].width * tileWidthNew)*0.5f), (int)(mCanvasHeight - objects[i].positiony * tileWidthNew + offsetY - (objects[i].height * tileWidthNew)*1.2f), (int)(mSpriteEnergybar2.Width * scaleFactor * energyfactor), (int)(mSpriteEnergybar2.Height * scaleFactor)), new Rectangle(0,0,(int)(mSpriteEnergybar2.Width * energyfactor), mSpriteEnergybar2.Height), Color.White, 0, new Vector2(mSpriteEnergybar2.Width*0.5f, mSpriteEnergybar2.Height * 0.5f), SpriteEffects.None, 1);

@@ -15,7 +15,7 @@ namespace Crocs_World_Construction_Kit
 			
 			// Each toolbar button is a square one tenth of the canvas height. The ten buttons
 			// below stack down the left edge and fill the full height.
-			int WidthEditorButton = (int)(mCanvasHeight / 10);
+			int WidthEditorButton = mCanvasHeight / 10;
 
 			rectEditorButtonMainmenu = new Rectangle(0, 0, WidthEditorButton, WidthEditorButton);
 			rectEditorButtonPlay = new Rectangle(0, rectEditorButtonMainmenu.Y + WidthEditorButton, WidthEditorButton, WidthEditorButton);
@@ -50,13 +50,13 @@ namespace Crocs_World_Construction_Kit
 					if (objects[i].typ == 2)
 					{
 						
-							spriteBatch.Draw(mSpriteEditorBeeArrowHoriz, new Rectangle((int)(((float)objects[i].positionx + 0.1f) * tileWidthNew - offsetX), (int)(mCanvasHeight - ((objects[i].positiony + 1) * tileWidthNew) + offsetY), (int)(mSpriteEditorBeeArrowHoriz.Width * scaleFactor), (int)(mSpriteEditorBeeArrowHoriz.Height * scaleFactor)), Color.White);
+							spriteBatch.Draw(mSpriteEditorBeeArrowHoriz, new Rectangle((int)((objects[i].positionx + 0.1f) * tileWidthNew - offsetX), (int)(mCanvasHeight - ((objects[i].positiony + 1) * tileWidthNew) + offsetY), (int)(mSpriteEditorBeeArrowHoriz.Width * scaleFactor), (int)(mSpriteEditorBeeArrowHoriz.Height * scaleFactor)), Color.White);
 						
 					}
 					else if (objects[i].typ == 36)
 					{
 						
-							spriteBatch.Draw(mSpriteEditorBeeArrowVert, new Rectangle((int)(((float)objects[i].positionx + 0.5f) * tileWidthNew - offsetX), (int)(mCanvasHeight - ((objects[i].positiony + 1.4f) * tileWidthNew) + offsetY), (int)(mSpriteEditorBeeArrowVert.Width * scaleFactor), (int)(mSpriteEditorBeeArrowVert.Height * scaleFactor)), Color.White);
+							spriteBatch.Draw(mSpriteEditorBeeArrowVert, new Rectangle((int)((objects[i].positionx + 0.5f) * tileWidthNew - offsetX), (int)(mCanvasHeight - ((objects[i].positiony + 1.4f) * tileWidthNew) + offsetY), (int)(mSpriteEditorBeeArrowVert.Width * scaleFactor), (int)(mSpriteEditorBeeArrowVert.Height * scaleFactor)), Color.White);
 						
 					}
 
@@ -65,14 +65,14 @@ namespace Crocs_World_Construction_Kit
 					if (objects[i].typ == 1 || objects[i].typ == 11 || objects[i].typ == 37 || objects[i].typ == 18 || objects[i].typ == 40)
 					{
 						
-							spriteBatch.Draw(mSpriteEditorDirectionalArrow, new Rectangle((int)(((float)objects[i].positionx + 0.05f) * tileWidthNew - offsetX), (int)(mCanvasHeight - ((objects[i].positiony + 1) * tileWidthNew) + offsetY), (int)(mSpriteEditorDirectionalArrow.Width * scaleFactor), (int)(mSpriteEditorDirectionalArrow.Height * scaleFactor)), Color.White);
+							spriteBatch.Draw(mSpriteEditorDirectionalArrow, new Rectangle((int)((objects[i].positionx + 0.05f) * tileWidthNew - offsetX), (int)(mCanvasHeight - ((objects[i].positiony + 1) * tileWidthNew) + offsetY), (int)(mSpriteEditorDirectionalArrow.Width * scaleFactor), (int)(mSpriteEditorDirectionalArrow.Height * scaleFactor)), Color.White);
 
 						
 					}
 					else if (objects[i].typ != 10 && objects[i].typ != 12)
 					{
 						
-							spriteBatch.Draw(mSpriteEditorDirectionalArrow, new Rectangle((int)(((float)objects[i].positionx + 0.5f) * tileWidthNew - offsetX), (int)(mCanvasHeight - ((objects[i].positiony + 1) * tileWidthNew) + offsetY), (int)(mSpriteEditorDirectionalArrow.Width * scaleFactor), (int)(mSpriteEditorDirectionalArrow.Height * scaleFactor)), Color.White);
+							spriteBatch.Draw(mSpriteEditorDirectionalArrow, new Rectangle((int)((objects[i].positionx + 0.5f) * tileWidthNew - offsetX), (int)(mCanvasHeight - ((objects[i].positiony + 1) * tileWidthNew) + offsetY), (int)(mSpriteEditorDirectionalArrow.Width * scaleFactor), (int)(mSpriteEditorDirectionalArrow.Height * scaleFactor)), Color.White);
 						
 					}
 
@@ -83,10 +83,10 @@ namespace Crocs_World_Construction_Kit
 						// minus and plus rectangles sit on either side of it. They are stored on
 						// the object each frame so touch handling can test against the positions
 						// just drawn.
-						objects[i].rectAdjustOption = new Rectangle((int)((float)objects[i].positionx * tileWidthNew - offsetX + 2.5f * tileWidthNew), (int)(mCanvasHeight - (float)objects[i].positiony * tileWidthNew + offsetY - 0.85f * tileWidthNew), (int)(mSpriteEditorButtonPlatformHoriz.Width * scaleFactor), (int)(mSpriteEditorButtonPlatformHoriz.Height * scaleFactor));
+						objects[i].rectAdjustOption = new Rectangle((int)(objects[i].positionx * tileWidthNew - offsetX + 2.5f * tileWidthNew), (int)(mCanvasHeight - objects[i].positiony * tileWidthNew + offsetY - 0.85f * tileWidthNew), (int)(mSpriteEditorButtonPlatformHoriz.Width * scaleFactor), (int)(mSpriteEditorButtonPlatformHoriz.Height * scaleFactor));
 						// The +1 makes the minus button overlap the option button by one pixel.
-						objects[i].rectAdjustLeft = new Rectangle((int)(objects[i].rectAdjustOption.X - (mSpriteEditorButtonPlatformMinus.Width * scaleFactor) + 1), (int)(mCanvasHeight - (float)objects[i].positiony * tileWidthNew + offsetY - 0.85f * tileWidthNew), (int)(mSpriteEditorButtonPlatformMinus.Width * scaleFactor), (int)(mSpriteEditorButtonPlatformMinus.Height * scaleFactor));
-						objects[i].rectAdjustRight = new Rectangle((int)(objects[i].rectAdjustOption.X + (mSpriteEditorButtonPlatformHoriz.Width * scaleFactor)), (int)(mCanvasHeight - (float)objects[i].positiony * tileWidthNew + offsetY - 0.85f * tileWidthNew), (int)(mSpriteEditorButtonPlatformPlus.Width * scaleFactor), (int)(mSpriteEditorButtonPlatformPlus.Height * scaleFactor));
+						objects[i].rectAdjustLeft = new Rectangle((int)(objects[i].rectAdjustOption.X - (mSpriteEditorButtonPlatformMinus.Width * scaleFactor) + 1), (int)(mCanvasHeight - objects[i].positiony * tileWidthNew + offsetY - 0.85f * tileWidthNew), (int)(mSpriteEditorButtonPlatformMinus.Width * scaleFactor), (int)(mSpriteEditorButtonPlatformMinus.Height * scaleFactor));
+						objects[i].rectAdjustRight = new Rectangle((int)(objects[i].rectAdjustOption.X + (mSpriteEditorButtonPlatformHoriz.Width * scaleFactor)), (int)(mCanvasHeight - objects[i].positiony * tileWidthNew + offsetY - 0.85f * tileWidthNew), (int)(mSpriteEditorButtonPlatformPlus.Width * scaleFactor), (int)(mSpriteEditorButtonPlatformPlus.Height * scaleFactor));
 
 						
 							spriteBatch.Draw(mSpriteEditorButtonPlatformMinus, objects[i].rectAdjustLeft, Color.White);
@@ -114,8 +114,8 @@ namespace Crocs_World_Construction_Kit
 					{
 						// The up and down arrows share one X and sit half a tile above and below
 						// the object's row.
-						objects[i].rectAdjustUp = new Rectangle((int)((float)objects[i].positionx * tileWidthNew - offsetX - 0.37f * tileWidthNew), (int)(mCanvasHeight - (float)objects[i].positiony * tileWidthNew + offsetY - 0.5f * tileWidthNew), (int)(mSpriteEditorAdjustArrowUp.Width * scaleFactor), (int)(mSpriteEditorAdjustArrowUp.Height * scaleFactor));
-						objects[i].rectAdjustDown = new Rectangle((int)objects[i].rectAdjustUp.X, (int)(mCanvasHeight - (float)objects[i].positiony * tileWidthNew + offsetY + 0.5f * tileWidthNew), (int)(mSpriteEditorAdjustArrowDown.Width * scaleFactor), (int)(mSpriteEditorAdjustArrowDown.Height * scaleFactor));
+						objects[i].rectAdjustUp = new Rectangle((int)(objects[i].positionx * tileWidthNew - offsetX - 0.37f * tileWidthNew), (int)(mCanvasHeight - objects[i].positiony * tileWidthNew + offsetY - 0.5f * tileWidthNew), (int)(mSpriteEditorAdjustArrowUp.Width * scaleFactor), (int)(mSpriteEditorAdjustArrowUp.Height * scaleFactor));
+						objects[i].rectAdjustDown = new Rectangle(objects[i].rectAdjustUp.X, (int)(mCanvasHeight - objects[i].positiony * tileWidthNew + offsetY + 0.5f * tileWidthNew), (int)(mSpriteEditorAdjustArrowDown.Width * scaleFactor), (int)(mSpriteEditorAdjustArrowDown.Height * scaleFactor));
 
 
 						
@@ -181,10 +181,10 @@ namespace Crocs_World_Construction_Kit
 			
 				drawMenu(4, false);
 
-				drawText(loader.GetText(Resource.String.instTitle1), (int)((float)mCanvasWidth*0.5f), (int)(rectButton[0].Center.Y), textColor2, Font2, 1 * scaleFactor, (int)(mSpriteGUIButtonOn.Width * scaleFactor * 0.9f));
-				drawText(loader.GetText(Resource.String.instTitle2), (int)((float)mCanvasWidth * 0.5f), (int)(rectButton[1].Center.Y), textColor2, Font2, 1 * scaleFactor, (int)(mSpriteGUIButtonOn.Width * scaleFactor * 0.9f));
-				drawText(loader.GetText(Resource.String.instTitle3), (int)((float)mCanvasWidth * 0.5f), (int)(rectButton[2].Center.Y), textColor2, Font2, 1 * scaleFactor, (int)(mSpriteGUIButtonOn.Width * scaleFactor * 0.9f));
-				drawText(loader.GetText(Resource.String.buttonOK), (int)((float)mCanvasWidth * 0.5f), (int)(rectButton[3].Center.Y), textColor2, Font2, 0.8f * scaleFactor, (int)(mSpriteGUIButtonOn.Width * scaleFactor * 0.9f));
+				drawText(loader.GetText(Resource.String.instTitle1), (int)((float)mCanvasWidth*0.5f), rectButton[0].Center.Y, textColor2, Font2, 1 * scaleFactor, (int)(mSpriteGUIButtonOn.Width * scaleFactor * 0.9f));
+				drawText(loader.GetText(Resource.String.instTitle2), (int)((float)mCanvasWidth * 0.5f), rectButton[1].Center.Y, textColor2, Font2, 1 * scaleFactor, (int)(mSpriteGUIButtonOn.Width * scaleFactor * 0.9f));
+				drawText(loader.GetText(Resource.String.instTitle3), (int)((float)mCanvasWidth * 0.5f), rectButton[2].Center.Y, textColor2, Font2, 1 * scaleFactor, (int)(mSpriteGUIButtonOn.Width * scaleFactor * 0.9f));
+				drawText(loader.GetText(Resource.String.buttonOK), (int)((float)mCanvasWidth * 0.5f), rectButton[3].Center.Y, textColor2, Font2, 0.8f * scaleFactor, (int)(mSpriteGUIButtonOn.Width * scaleFactor * 0.9f));
 			}
 			else if (gamestate == 52)
 			{
@@ -199,7 +199,7 @@ namespace Crocs_World_Construction_Kit
 				// gives 4. The white box marks the visible screen area. Its Y is flipped because
 				// offsetY counts from the bottom of the map.
 				float mapScale = (float)rectMap.Height / mapHeight;
-				DrawBox(spriteBatch, new Rectangle((int)(rectMap.X + (float)offsetX / tileWidthNew * mapScale), (int)(rectMap.Y + ((float)tileWidthNew * mapHeight - offsetY - mCanvasHeight) / tileWidthNew * mapScale), (int)((float)mCanvasWidth / tileWidthNew * mapScale), (int)((float)mCanvasHeight / tileWidthNew * mapScale)), 1, Color.White);
+				DrawBox(spriteBatch, new Rectangle((int)(rectMap.X + offsetX / tileWidthNew * mapScale), (int)(rectMap.Y + ((float)tileWidthNew * mapHeight - offsetY - mCanvasHeight) / tileWidthNew * mapScale), (int)((float)mCanvasWidth / tileWidthNew * mapScale), (int)((float)mCanvasHeight / tileWidthNew * mapScale)), 1, Color.White);
 
 				drawBox(new Rectangle((int)(rectMap.X - 3 * scaleFactor), (int)(rectMap.Y - 3 * scaleFactor), (int)(rectMap.Width + 6 * scaleFactor), (int)(rectMap.Height + 6 * scaleFactor)));
 
@@ -367,7 +367,7 @@ namespace Crocs_World_Construction_Kit
 			// The editor counts rows from the bottom, so the player's row is flipped here: with
 			// mapHeight 30 and positiony 4, the row is 30 - 4 - 1 = 25. This call comes before the
 			// layers are copied below.
-			setEditorGID(editorImagePlayer.positionx, mapHeight - (float)editorImagePlayer.positiony-1, 1, const_IDCroc);
+			setEditorGID(editorImagePlayer.positionx, mapHeight - editorImagePlayer.positiony-1, 1, const_IDCroc);
 
 
 			for (int x = 0; x < mapWidth; x++)

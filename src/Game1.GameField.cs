@@ -94,7 +94,7 @@ namespace Crocs_World_Construction_Kit
 
 			do
 			{
-				spriteBatch.Draw(mSpriteClouds[currentCloudSprite], new Rectangle((int)cloudPosXWork, (int)cloudYOffset, (int)(mSpriteClouds[currentCloudSprite].Width * scaleFactor), (int)(mSpriteClouds[currentCloudSprite].Height * scaleFactor)), Color.White);
+				spriteBatch.Draw(mSpriteClouds[currentCloudSprite], new Rectangle((int)cloudPosXWork, cloudYOffset, (int)(mSpriteClouds[currentCloudSprite].Width * scaleFactor), (int)(mSpriteClouds[currentCloudSprite].Height * scaleFactor)), Color.White);
 				cloudPosXWork += mSpriteClouds[currentCloudSprite].Width * scaleFactor * 1.2f;
 
 				currentCloudSprite++;
@@ -547,11 +547,11 @@ namespace Crocs_World_Construction_Kit
 								{
 									if (objectGroup == 2)
 									{
-										spriteBatch.Draw(currentSprite, new Rectangle((int)(((int)xOffsetWork) + objects[i].positionx * (float)actualScale), (int)(((int)yOffsetWork) + (actualScale * mapHeight - objects[i].positiony * (float)actualScale)), (int)(objects[i].width * actualScale), (int)(objects[i].height * actualScale)), null, spriteColor, 0, new Vector2(objects[i].anchorPointx * currentSprite.Width, objects[i].anchorPointy * currentSprite.Height), spriteEffect, 0);
+										spriteBatch.Draw(currentSprite, new Rectangle((int)(((int)xOffsetWork) + objects[i].positionx * actualScale), (int)(((int)yOffsetWork) + (actualScale * mapHeight - objects[i].positiony * actualScale)), (int)(objects[i].width * actualScale), (int)(objects[i].height * actualScale)), null, spriteColor, 0, new Vector2(objects[i].anchorPointx * currentSprite.Width, objects[i].anchorPointy * currentSprite.Height), spriteEffect, 0);
 									}
 
-									double posXWork = objects[i].positionx * (float)actualScale + ((float)actualScale) * 0.5f;
-									double posYWork = (float)actualScale * mapHeight - objects[i].positiony * (float)actualScale - ((float)actualScale) * 0.5f;
+									double posXWork = objects[i].positionx * actualScale + (actualScale) * 0.5f;
+									double posYWork = actualScale * mapHeight - objects[i].positiony * actualScale - (actualScale) * 0.5f;
 
 									if (objectGroup == 3)
 									{

@@ -239,8 +239,8 @@ namespace Crocs_World_Construction_Kit
 							int hingeIndex = newObject (11, (float)x, (float)(mapHeight - hingeY - 1));
 							// The pivot is the hinge centre. The ball swings around it starting at
 							// 270 degrees, and the chain is anchored at the same point.
-							objects [ballIndex].startPosX = (float)x + (float)objects [hingeIndex].width * 0.5f;
-							objects [ballIndex].startPosY = (float)(mapHeight - hingeY - 1) + (float)objects [hingeIndex].height * 0.5f;
+							objects [ballIndex].startPosX = (float)x + objects [hingeIndex].width * 0.5f;
+							objects [ballIndex].startPosY = (float)(mapHeight - hingeY - 1) + objects [hingeIndex].height * 0.5f;
 							objects [ballIndex].degrees = 270f;
 							objects [ballIndex].animTimer = 2.5f;
 							int chainIndex = newObject (12, objects [ballIndex].startPosX, objects [ballIndex].startPosY);
@@ -295,7 +295,7 @@ namespace Crocs_World_Construction_Kit
 			// Objects that start below the bottom of the world (y under minus their own height)
 			// are hidden at once. typ 3 is left alone by this test.
 			for (int j = 0; j < objects.Length; j++) {
-				if (objects [j].visible && objects [j].typ != 3 && objects [j].positiony < -(float)objects [j].height) {
+				if (objects [j].visible && objects [j].typ != 3 && objects [j].positiony < -objects [j].height) {
 					objects [j].visible = false;
 				}
 			}
@@ -318,7 +318,7 @@ namespace Crocs_World_Construction_Kit
 				// Only shootable, visible, not-yet-hit objects inside the current screen are
 				// candidates. Screen bounds are converted from pixels to tiles by dividing by
 				// tileWidthNew.
-				if (objects [i] != null && objects [i].canBeShot && objects [i].visible && !objects [i].hit && objects [i].positionx > (float)offsetX / tileWidthNew && objects [i].positionx < (float)(offsetX + mCanvasWidth) / tileWidthNew && objects [i].positiony > (float)offsetY / tileWidthNew && objects [i].positiony < (float)(offsetY + mCanvasHeight) / tileWidthNew) {
+				if (objects [i] != null && objects [i].canBeShot && objects [i].visible && !objects [i].hit && objects [i].positionx > offsetX / tileWidthNew && objects [i].positionx < (offsetX + mCanvasWidth) / tileWidthNew && objects [i].positiony > offsetY / tileWidthNew && objects [i].positiony < (offsetY + mCanvasHeight) / tileWidthNew) {
 					double distance = Math.Sqrt (Math.Pow ((double)(posX - objects [i].positionx), 2.0) + Math.Pow ((double)(posY - objects [i].positiony), 2.0));
 					// The target must lie in the facing direction: flipX means facing left, so the
 					// target has to be left of posX. Returns -1 when nothing qualifies.
@@ -351,7 +351,7 @@ namespace Crocs_World_Construction_Kit
 						if (numberStones <= 0) {
 							numberStones = 0;
 							imagePlayer.hasSpecialShot = false;
-						newParticle (imagePlayer.positionx + 0.5f * (float)imagePlayer.width, imagePlayer.positiony + 0.8f * (float)imagePlayer.height, (float)(-1.0 + this.generator.NextDouble ()), (float)(5.5 + this.generator.NextDouble () * 3.0), 6, 1);
+						newParticle (imagePlayer.positionx + 0.5f * imagePlayer.width, imagePlayer.positiony + 0.8f * imagePlayer.height, (float)(-1.0 + this.generator.NextDouble ()), (float)(5.5 + this.generator.NextDouble () * 3.0), 6, 1);
 						}
 						playSound (10);
 						shot [i].visible = true;
@@ -360,7 +360,7 @@ namespace Crocs_World_Construction_Kit
 						// Facing right, the shot starts at the player's right edge instead of the
 						// left.
 						if (!leftDir) {
-							shot [i].positionx = shotPositionX + (float)imagePlayer.width;
+							shot [i].positionx = shotPositionX + imagePlayer.width;
 						}
 						shot [i].positiony = shotPositionY;
 						shot [i].hit = false;
@@ -498,7 +498,7 @@ namespace Crocs_World_Construction_Kit
 					}
 					// A shot is dropped once it is more than 10% of the canvas width off either
 					// side, or below the bottom of the world.
-					if ((float)shot [i].positionx * tileWidthNew - (float)offsetX > (float)mCanvasWidth * 1.1f || (float)shot [i].positionx * tileWidthNew - (float)offsetX < -0.1 * (double)mCanvasWidth || shot [i].positiony < (float)(-(float)shot [i].height)) {
+					if (shot [i].positionx * tileWidthNew - offsetX > (float)mCanvasWidth * 1.1f || shot [i].positionx * tileWidthNew - offsetX < -0.1 * (double)mCanvasWidth || shot [i].positiony < -shot [i].height) {
 						shot [i].visible = false;
 					}
 				}
@@ -534,14 +534,14 @@ namespace Crocs_World_Construction_Kit
 						gid = 0;
 					}
 					if (gid == const_IDLeftWall) {
-						if ((float)tileX - (float)((int)tileX) > 0.85f) {
+						if (tileX - (float)((int)tileX) > 0.85f) {
 							gid = 0;
 						} else {
 							tileDiffX = 0.15f;
 						}
 					}
 					if (gid == const_IDRightWall) {
-						if ((float)tileX - (float)((int)tileX) > 0.75f) {
+						if (tileX - (float)((int)tileX) > 0.75f) {
 							gid = 0;
 						} else {
 							tileDiffX = 0.25f;
@@ -550,44 +550,44 @@ namespace Crocs_World_Construction_Kit
 					// Slope heights step by quarter tiles. For const_IDSlope1 at x fraction 0.4,
 					// the height is 0.99 - 0.1 = 0.89, so a y fraction of 0.89 or more is solid.
 					if (gid >= const_IDSlope1 && gid <= const_IDSlope1 + 3) {
-						float slopeHeight = 0.99f - ((float)tileX - (float)((int)tileX)) * 0.25f;
+						float slopeHeight = 0.99f - (tileX - (float)((int)tileX)) * 0.25f;
 						if (gid == const_IDSlope1 + 1) {
-							slopeHeight = 0.75f - ((float)tileX - (float)((int)tileX)) * 0.25f;
+							slopeHeight = 0.75f - (tileX - (float)((int)tileX)) * 0.25f;
 						} else if (gid == const_IDSlope1 + 2) {
-							slopeHeight = 0.5f - ((float)tileX - (float)((int)tileX)) * 0.25f;
+							slopeHeight = 0.5f - (tileX - (float)((int)tileX)) * 0.25f;
 						} else if (gid == const_IDSlope1 + 3) {
-							slopeHeight = 0.25f - ((float)tileX - (float)((int)tileX)) * 0.25f;
+							slopeHeight = 0.25f - (tileX - (float)((int)tileX)) * 0.25f;
 						}
-						if ((float)tileY - (float)((int)tileY) < slopeHeight) {
+						if (tileY - (float)((int)tileY) < slopeHeight) {
 							gid = 0;
 						} else {
 							tileDiffY = slopeHeight;
 						}
 					} else if (gid >= const_IDSlope1 + 4 && gid <= const_IDSlope1 + 7) {
-						float slopeHeight = 0.74f + ((float)tileX - (float)((int)tileX)) * 0.25f;
+						float slopeHeight = 0.74f + (tileX - (float)((int)tileX)) * 0.25f;
 						if (gid == const_IDSlope1 + 6) {
-							slopeHeight = 0.5f + ((float)tileX - (float)((int)tileX)) * 0.25f;
+							slopeHeight = 0.5f + (tileX - (float)((int)tileX)) * 0.25f;
 						} else if (gid == const_IDSlope1 + 5) {
-							slopeHeight = 0.25f + ((float)tileX - (float)((int)tileX)) * 0.25f;
+							slopeHeight = 0.25f + (tileX - (float)((int)tileX)) * 0.25f;
 						} else if (gid == const_IDSlope1 + 4) {
-							slopeHeight = 0f + ((float)tileX - (float)((int)tileX)) * 0.25f;
+							slopeHeight = 0f + (tileX - (float)((int)tileX)) * 0.25f;
 						}
-						if ((float)tileY - (float)((int)tileY) < slopeHeight) {
+						if (tileY - (float)((int)tileY) < slopeHeight) {
 							gid = 0;
 						} else {
 							tileDiffY = slopeHeight;
 						}
 					} else if (gid == const_IDSlope2) {
 						// Full-tile diagonal: at x fraction 0.3, the height is 0.69.
-						float slopeHeight = 0.99f - ((float)tileX - (float)((int)tileX));
-						if ((float)tileY - (float)((int)tileY) < slopeHeight) {
+						float slopeHeight = 0.99f - (tileX - (float)((int)tileX));
+						if (tileY - (float)((int)tileY) < slopeHeight) {
 							gid = 0;
 						} else {
 							tileDiffY = slopeHeight;
 						}
 					} else if (gid == const_IDSlope2 + 1) {
-						float slopeHeight = -0.01f + ((float)tileX - (float)((int)tileX));
-						if ((float)tileY - (float)((int)tileY) < slopeHeight) {
+						float slopeHeight = -0.01f + (tileX - (float)((int)tileX));
+						if (tileY - (float)((int)tileY) < slopeHeight) {
 							gid = 0;
 						} else {
 							// Near the left edge the height would be slightly negative, so
@@ -667,13 +667,13 @@ namespace Crocs_World_Construction_Kit
 						// edges instead of disappearing.
 						particles [i].positionx += particles [i].dx * delta;
 						particles [i].positiony += particles [i].dy * delta;
-						if (particles [i].positiony < (float)(-(float)particles [i].height)) {
-							particles [i].positiony = (float)mCanvasHeight + (float)particles [i].height;
+						if (particles [i].positiony < -particles [i].height) {
+							particles [i].positiony = (float)mCanvasHeight + particles [i].height;
 						}
-						if (particles [i].positionx < (float)(-(float)particles [i].width)) {
-							particles [i].positionx = (float)mCanvasWidth + (float)particles [i].width;
+						if (particles [i].positionx < -particles [i].width) {
+							particles [i].positionx = (float)mCanvasWidth + particles [i].width;
 						} else if (particles [i].positionx > (float)mCanvasWidth) {
-							particles [i].positionx = (float)(-(float)particles [i].width);
+							particles [i].positionx = -particles [i].width;
 						}
 					} else {
 						// Other particles fall at 0.3 of player gravity and are hidden below the
@@ -686,7 +686,7 @@ namespace Crocs_World_Construction_Kit
 						} else {
 							particles [i].degrees -= delta * 100f * particles [i].velX;
 						}
-						if (particles [i].positiony < (float)(-(float)particles [i].height)) {
+						if (particles [i].positiony < -particles [i].height) {
 							particles [i].visible = false;
 						}
 					}
@@ -727,24 +727,24 @@ namespace Crocs_World_Construction_Kit
 			}
 			// Moving right keeps the player at mid-screen until the map's right edge is reached.
 			// Moving left scrolls only when the player is within 5 tiles of the left edge.
-			if ((float)imagePlayer.positionx * tileWidthNew > offsetXOrig + mCanvasWidth / 2) {
-				if ((float)(mCanvasWidth + offsetXOrig) < (float)mapWidth * tileWidthNew) {
-					offsetXOrig = (float)imagePlayer.positionx * tileWidthNew - mCanvasWidth / 2;
+			if (imagePlayer.positionx * tileWidthNew > offsetXOrig + mCanvasWidth / 2) {
+				if ((mCanvasWidth + offsetXOrig) < (float)mapWidth * tileWidthNew) {
+					offsetXOrig = imagePlayer.positionx * tileWidthNew - mCanvasWidth / 2;
 				}
-				if ((float)(mCanvasWidth + offsetXOrig) >= (float)mapWidth * tileWidthNew) {
+				if ((mCanvasWidth + offsetXOrig) >= (float)mapWidth * tileWidthNew) {
 					offsetXOrig = (float)mapWidth * tileWidthNew - (float)mCanvasWidth;
 				}
-			} else if ((float)imagePlayer.positionx * tileWidthNew < offsetXOrig + tileWidthNew * 5f) {
-				offsetXOrig = (float)imagePlayer.positionx * tileWidthNew - tileWidthNew * 5f;
+			} else if (imagePlayer.positionx * tileWidthNew < offsetXOrig + tileWidthNew * 5f) {
+				offsetXOrig = imagePlayer.positionx * tileWidthNew - tileWidthNew * 5f;
 			}
 			// Vertical dead zone: the camera follows only when the player leaves the band from 40%
 			// to 60% of the canvas height, and never goes below 0.
-			if ((float)imagePlayer.positiony * tileWidthNew > offsetY + (float)mCanvasHeight * 0.6f) {
+			if (imagePlayer.positiony * tileWidthNew > offsetY + (float)mCanvasHeight * 0.6f) {
 				if ((float)mCanvasHeight + offsetY + 0.5f * tileWidthNew < (float)mapHeight * tileWidthNew) {
-					offsetY = (float)imagePlayer.positiony * tileWidthNew - (float)mCanvasHeight * 0.6f;
+					offsetY = imagePlayer.positiony * tileWidthNew - (float)mCanvasHeight * 0.6f;
 				}
-			} else if ((float)imagePlayer.positiony * tileWidthNew < offsetY + (float)mCanvasHeight * 0.4f) {
-				offsetY = (float)imagePlayer.positiony * tileWidthNew - (float)mCanvasHeight * 0.4f;
+			} else if (imagePlayer.positiony * tileWidthNew < offsetY + (float)mCanvasHeight * 0.4f) {
+				offsetY = imagePlayer.positiony * tileWidthNew - (float)mCanvasHeight * 0.4f;
 				if (offsetY < 0f) {
 					offsetY = 0f;
 				}
@@ -767,14 +767,14 @@ namespace Crocs_World_Construction_Kit
 		{
 			Rectangle result;
 			if (imagePlayer.mode == 0) {
-				result = new Rectangle ((int)((imagePlayer.positionx + playerWidth * 0.4f) * tileWidthNew), (int)(imagePlayer.positiony * tileWidthNew), (int)(playerWidth * tileWidthNew * 0.6f), (int)((float)imagePlayer.height * tileWidthNew));
+				result = new Rectangle ((int)((imagePlayer.positionx + playerWidth * 0.4f) * tileWidthNew), (int)(imagePlayer.positiony * tileWidthNew), (int)(playerWidth * tileWidthNew * 0.6f), (int)(imagePlayer.height * tileWidthNew));
 				if (imagePlayer.flipX) {
-					result = new Rectangle ((int)((imagePlayer.positionx + playerWidth * 0.2f) * tileWidthNew), (int)(imagePlayer.positiony * tileWidthNew), (int)(playerWidth * tileWidthNew * 0.6f), (int)((float)imagePlayer.height * tileWidthNew));
+					result = new Rectangle ((int)((imagePlayer.positionx + playerWidth * 0.2f) * tileWidthNew), (int)(imagePlayer.positiony * tileWidthNew), (int)(playerWidth * tileWidthNew * 0.6f), (int)(imagePlayer.height * tileWidthNew));
 				}
 			} else {
-				result = new Rectangle ((int)((imagePlayer.positionx + playerWidth * 0.1f) * tileWidthNew), (int)((imagePlayer.positiony + (float)imagePlayer.height * 0.3f) * tileWidthNew), (int)(playerWidth * tileWidthNew * 0.95f), (int)((float)imagePlayer.height * tileWidthNew * 0.55f));
+				result = new Rectangle ((int)((imagePlayer.positionx + playerWidth * 0.1f) * tileWidthNew), (int)((imagePlayer.positiony + imagePlayer.height * 0.3f) * tileWidthNew), (int)(playerWidth * tileWidthNew * 0.95f), (int)(imagePlayer.height * tileWidthNew * 0.55f));
 				if (imagePlayer.flipX) {
-					result = new Rectangle ((int)((imagePlayer.positionx + playerWidth * 0.2f) * tileWidthNew), (int)((imagePlayer.positiony + (float)imagePlayer.height * 0.3f) * tileWidthNew), (int)(playerWidth * tileWidthNew * 0.95f), (int)((float)imagePlayer.height * tileWidthNew * 0.55f));
+					result = new Rectangle ((int)((imagePlayer.positionx + playerWidth * 0.2f) * tileWidthNew), (int)((imagePlayer.positiony + imagePlayer.height * 0.3f) * tileWidthNew), (int)(playerWidth * tileWidthNew * 0.95f), (int)(imagePlayer.height * tileWidthNew * 0.55f));
 				}
 			}
 			return result;
@@ -787,30 +787,30 @@ namespace Crocs_World_Construction_Kit
 		/// </summary>
 		Rectangle getObjectRect (int index)
 		{
-			Rectangle result = new Rectangle ((int)((objects [index].positionx + (float)objects [index].width * 0.05f) * tileWidthNew), (int)(objects [index].positiony * tileWidthNew), (int)((float)objects [index].width * 0.9f * tileWidthNew), (int)((float)objects [index].height * tileWidthNew));
+			Rectangle result = new Rectangle ((int)((objects [index].positionx + objects [index].width * 0.05f) * tileWidthNew), (int)(objects [index].positiony * tileWidthNew), (int)(objects [index].width * 0.9f * tileWidthNew), (int)(objects [index].height * tileWidthNew));
 			if (objects [index].typ == 2) {
-				result = new Rectangle ((int)((objects [index].positionx + (float)objects [index].width * 0.3f) * tileWidthNew), (int)(objects [index].positiony * tileWidthNew), (int)((float)objects [index].width * tileWidthNew * 0.7f), (int)((float)objects [index].height * tileWidthNew * 0.9f));
+				result = new Rectangle ((int)((objects [index].positionx + objects [index].width * 0.3f) * tileWidthNew), (int)(objects [index].positiony * tileWidthNew), (int)(objects [index].width * tileWidthNew * 0.7f), (int)(objects [index].height * tileWidthNew * 0.9f));
 				if (objects [index].flipX) {
-					result = new Rectangle ((int)(objects [index].positionx * tileWidthNew), (int)(objects [index].positiony * tileWidthNew), (int)((float)objects [index].width * tileWidthNew * 0.7f), (int)((float)objects [index].height * tileWidthNew * 0.9f));
+					result = new Rectangle ((int)(objects [index].positionx * tileWidthNew), (int)(objects [index].positiony * tileWidthNew), (int)(objects [index].width * tileWidthNew * 0.7f), (int)(objects [index].height * tileWidthNew * 0.9f));
 				}
 			}
 			if (objects [index].typ == 9) {
-				result = new Rectangle ((int)(objects [index].positionx * tileWidthNew), (int)((objects [index].positiony + (float)objects [index].height * 0.25f) * tileWidthNew), (int)((float)objects [index].width * tileWidthNew * 1.02f), (int)((float)objects [index].height * tileWidthNew * 0.9f));
+				result = new Rectangle ((int)(objects [index].positionx * tileWidthNew), (int)((objects [index].positiony + objects [index].height * 0.25f) * tileWidthNew), (int)(objects [index].width * tileWidthNew * 1.02f), (int)(objects [index].height * tileWidthNew * 0.9f));
 			}
 			if (objects [index].typ == 10) {
-				result = new Rectangle ((int)(objects [index].positionx * tileWidthNew - (float)objects [index].width * tileWidthNew * 0.35f), (int)(objects [index].positiony * tileWidthNew - (float)objects [index].height * tileWidthNew * 0.4f), (int)((float)objects [index].width * tileWidthNew * 0.7f), (int)((float)objects [index].height * tileWidthNew * 0.6f));
+				result = new Rectangle ((int)(objects [index].positionx * tileWidthNew - objects [index].width * tileWidthNew * 0.35f), (int)(objects [index].positiony * tileWidthNew - objects [index].height * tileWidthNew * 0.4f), (int)(objects [index].width * tileWidthNew * 0.7f), (int)(objects [index].height * tileWidthNew * 0.6f));
 			}
 			if (objects [index].typ == 18) {
-				result = new Rectangle ((int)((objects [index].positionx + (float)objects [index].width * 0.2f) * tileWidthNew), (int)((objects [index].positiony + (float)objects [index].height * 0f) * tileWidthNew), (int)((float)objects [index].width * tileWidthNew * 0.6f), (int)((float)objects [index].height * tileWidthNew * 1f));
+				result = new Rectangle ((int)((objects [index].positionx + objects [index].width * 0.2f) * tileWidthNew), (int)((objects [index].positiony + objects [index].height * 0f) * tileWidthNew), (int)(objects [index].width * tileWidthNew * 0.6f), (int)(objects [index].height * tileWidthNew * 1f));
 			}
 			if (objects [index].typ == 19) {
 				result = new Rectangle ((int)((objects [index].positionx + 0.025) * tileWidthNew), (int)((objects [index].positiony + 0.9f) * tileWidthNew), (int)(tileWidthNew * 0.95f), (int)(0.25f * tileWidthNew));
 			}
 			if (objects [index].typ == 27) {
-				result = new Rectangle ((int)((objects [index].positionx + (float)objects [index].width * 0.2f) * tileWidthNew), (int)(objects [index].positiony * tileWidthNew), (int)((float)objects [index].width * tileWidthNew * 0.6f), (int)((float)objects [index].height * tileWidthNew));
+				result = new Rectangle ((int)((objects [index].positionx + objects [index].width * 0.2f) * tileWidthNew), (int)(objects [index].positiony * tileWidthNew), (int)(objects [index].width * tileWidthNew * 0.6f), (int)(objects [index].height * tileWidthNew));
 			}
 			if (objects [index].typ == 32) {
-				result = new Rectangle ((int)((objects [index].positionx + (float)objects [index].width * 0.1f) * tileWidthNew), (int)((objects [index].positiony + (float)objects [index].height * 0.1f) * tileWidthNew), (int)((float)objects [index].width * tileWidthNew * 0.8f), (int)((float)objects [index].height * tileWidthNew * 0.8f));
+				result = new Rectangle ((int)((objects [index].positionx + objects [index].width * 0.1f) * tileWidthNew), (int)((objects [index].positiony + objects [index].height * 0.1f) * tileWidthNew), (int)(objects [index].width * tileWidthNew * 0.8f), (int)(objects [index].height * tileWidthNew * 0.8f));
 			}
 			return result;
 		}

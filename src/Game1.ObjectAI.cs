@@ -223,7 +223,7 @@ namespace Crocs_World_Construction_Kit
                             // This is a sine bob with amplitude 1 tile around startPosY, driven by
                             // x instead of time. One full wave covers 2 * 2π ≈ 12.6 tiles, and a
                             // cloud that hits a wall pauses on the same point of the wave.
-                            float newY = (float)objects[a].startPosY + (float)Math.Sin((double)(newX / 2f));
+                            float newY = objects[a].startPosY + (float)Math.Sin((double)(newX / 2f));
                             float lowerY = newY + objects[a].height * 0.1f;
                             float upperY = newY + objects[a].height * 0.9f;
                             int tileX;
@@ -654,8 +654,8 @@ namespace Crocs_World_Construction_Kit
                                 frontX = (float)(newX + 0.75);
                                 checkX = (float)(newX + 0.75);
                             }
-                            float tileY = (float)((float)mapHeight - midY);
-                            float footTileY = (float)((float)mapHeight - footY);
+                            float tileY = (float)mapHeight - midY;
+                            float footTileY = (float)mapHeight - footY;
                             // If there is no ground 1 tile to the left and 1 tile to the right
                             // under the feet, the walker stops, saves its speed in limitX1 and
                             // starts falling with dy -1. The speed is restored on landing.
@@ -743,8 +743,8 @@ namespace Crocs_World_Construction_Kit
                                 frontX = (float)(newX + 0.75);
                                 checkX = (float)(newX + 0.75);
                             }
-                            float tileY = (float)((float)mapHeight - midY);
-                            float footTileY = (float)((float)mapHeight - footY);
+                            float tileY = (float)mapHeight - midY;
+                            float footTileY = (float)mapHeight - footY;
                             if (objects[a].dx != 0f && getTileGID(checkX - 1f, footTileY, 1) == 0 && getTileGID(checkX + 1f, footTileY, 1) == 0)
                             {
                                 objects[a].limitX1 = objects[a].dx;
@@ -836,7 +836,7 @@ namespace Crocs_World_Construction_Kit
                                 {
                                     frontX = (float)(newX + 0.75);
                                 }
-                                float tileY = (float)((float)mapHeight - midY);
+                                float tileY = (float)mapHeight - midY;
                                 if ((objects[a].dx > 0f && (getTileGID(frontX + 1f, tileY, 1) != 0 && getTileGID(frontX + 1f, tileY, 1) != const_IDSlope2 && getTileGID(frontX + 1f, tileY, 1) != const_IDSlope2Edge && getTileGID(frontX + 1f, tileY, 1) != const_IDSlope2LevelTile)) || (objects[a].dx < 0f && (getTileGID(frontX - 0.5f, tileY, 1) != 0 && getTileGID(frontX - 0.5f, tileY, 1) != const_IDSlope2 + 1 && getTileGID(frontX - 0.5f, tileY, 1) != const_IDSlope2Edge + 1 && getTileGID(frontX - 0.5f, tileY, 1) != const_IDSlope2LevelTile + 1)))
                                 {
                                     objects[a].dx = objects[a].dx * -1f;
@@ -913,9 +913,9 @@ namespace Crocs_World_Construction_Kit
                             {
                                 objects[a].positionx = objects[a].positionx;
                                 objects[a].positiony = objects[a].positiony + delta * 3.57f;
-                                if (objects[a].positiony > (float)objects[a].startPosY + objects[a].height)
+                                if (objects[a].positiony > objects[a].startPosY + objects[a].height)
                                 {
-                                    objects[a].positiony = (float)objects[a].startPosY + objects[a].height;
+                                    objects[a].positiony = objects[a].startPosY + objects[a].height;
                                     objects[a].dx = 1f;
                                     objects[a].status = 1;
                                 }
@@ -1046,8 +1046,8 @@ namespace Crocs_World_Construction_Kit
                             // fraction of 0.5 the angle is 270°, which is straight down.
                             float angle = EaseCubicInOutGetPercentage(objects[a].animTimer, 5f) * 90f + 225f;
                             float ropeLength = objects[a].length;
-                            float newX = (float)((float)ropeLength * Math.Cos(DegreesToRadians(angle)) + (double)objects[a].startPosX);
-                            float newY = (float)((float)ropeLength * Math.Sin(DegreesToRadians(angle)) + (double)objects[a].startPosY);
+                            float newX = (float)(ropeLength * Math.Cos(DegreesToRadians(angle)) + (double)objects[a].startPosX);
+                            float newY = (float)(ropeLength * Math.Sin(DegreesToRadians(angle)) + (double)objects[a].startPosY);
                             // The sprite rotation is the negated angle minus 90. At 270° this
                             // gives -360, which is the same as upright.
                             objects[a].degrees = -(angle + 90f);
@@ -1066,7 +1066,7 @@ namespace Crocs_World_Construction_Kit
                             // When the brick has moved more than 3 tiles above its start, it is
                             // hidden. Then three stacked tiles on layer 1 become const_IDDoor2.
                             // maxEnergy and energy are reused here as the tile column and top row.
-                            if ((float)objects[a].startPosY + 3f < objects[a].positiony)
+                            if (objects[a].startPosY + 3f < objects[a].positiony)
                             {
                                 objects[a].visible = false;
                                 setTileGID(objects[a].maxEnergy, objects[a].energy, 1, const_IDDoor2);
@@ -1180,7 +1180,7 @@ namespace Crocs_World_Construction_Kit
                             // Outside ±1.5 tiles of startPosY, dy is pushed back toward the center
                             // at 2 tiles/s², capped at ±2.5. Inside the band, dy is unchanged, so
                             // the launcher bobs up and down.
-                            if (objects[a].positiony > (float)objects[a].startPosY + 1.5f)
+                            if (objects[a].positiony > objects[a].startPosY + 1.5f)
                             {
                                 objects[a].dy -= 2f * delta;
                                 if (objects[a].dy < -2.5f)
@@ -1188,7 +1188,7 @@ namespace Crocs_World_Construction_Kit
                                     objects[a].dy = -2.5f;
                                 }
                             }
-                            else if (objects[a].positiony < (float)objects[a].startPosY - 1.5f)
+                            else if (objects[a].positiony < objects[a].startPosY - 1.5f)
                             {
                                 objects[a].dy += 2f * delta;
                                 if (objects[a].dy > 2.5f)

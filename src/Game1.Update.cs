@@ -207,7 +207,7 @@ namespace Crocs_World_Construction_Kit
 
             // A tile is one thirteenth of the screen height; a 786-pixel-high screen gives
             // 60-pixel tiles, truncated toward zero.
-            tileWidthNew = (int)((float)(mCanvasHeight / 13f));
+            tileWidthNew = (int)(mCanvasHeight / 13f);
 
             shot = new sprite[10];
             for (int i = 0; i < 10; i++)
@@ -556,7 +556,7 @@ namespace Crocs_World_Construction_Kit
                 {
                     if (imagePlayer.dx != 0)
                     {
-                        imagePlayer.animFrame = imagePlayer.animFrame + (float)(mDelta * 10);
+                        imagePlayer.animFrame = imagePlayer.animFrame + mDelta * 10;
                     }
                     if (imagePlayer.animFrame >= imagePlayer.numberFramesSwim)
                     {
@@ -573,7 +573,7 @@ namespace Crocs_World_Construction_Kit
                     // with animDelta, so the end frames are not shown twice in a row.
                     if (imagePlayer.dx == 0 && imagePlayer.dy == 0)
                     {
-                        imagePlayer.animFrame = imagePlayer.animFrame + (float)(mDelta * imagePlayer.animDelta * 10);
+                        imagePlayer.animFrame = imagePlayer.animFrame + mDelta * imagePlayer.animDelta * 10;
                         if (imagePlayer.animFrame > imagePlayer.numberFramesIdle - 0.5f)
                         {
                             imagePlayer.animDelta = -1;
@@ -591,11 +591,11 @@ namespace Crocs_World_Construction_Kit
                         // Characters 0 and 1 walk at 10 frames per second and character 2 at 40.
                         if (characterLoaded == 1 || characterLoaded == 0)
                         {
-                            imagePlayer.animFrame = imagePlayer.animFrame + (float)(mDelta * 10f);
+                            imagePlayer.animFrame = imagePlayer.animFrame + mDelta * 10f;
                         }
                         else
                         {
-                            imagePlayer.animFrame = imagePlayer.animFrame + (float)(mDelta * 40f);
+                            imagePlayer.animFrame = imagePlayer.animFrame + mDelta * 40f;
                         }
                         if (imagePlayer.animFrame >= imagePlayer.numberFramesWalk)
                         {
@@ -631,7 +631,7 @@ namespace Crocs_World_Construction_Kit
                     {
                         // Loops frames 4 to 6 at 1/frameRate frames per second; frameRate is the
                         // number of seconds each frame is shown.
-                        objects[i].animFrame = objects[i].animFrame + (float)(mDelta * (1f / objects[i].frameRate));
+                        objects[i].animFrame = objects[i].animFrame + mDelta * (1f / objects[i].frameRate);
                         if (objects[i].animFrame >= 7)
                         {
                             objects[i].animFrame = 4;
@@ -652,7 +652,7 @@ namespace Crocs_World_Construction_Kit
                     {
                         // Loops frames 11 to 17 and pulls any smaller frame up to 11 when this
                         // state begins.
-                        objects[i].animFrame = objects[i].animFrame + (float)(mDelta * (1f / objects[i].frameRate));
+                        objects[i].animFrame = objects[i].animFrame + mDelta * (1f / objects[i].frameRate);
                         if (objects[i].animFrame >= 18)
                         {
                             objects[i].animFrame = 11;
@@ -667,7 +667,7 @@ namespace Crocs_World_Construction_Kit
 
                         // Default animation: when animMirror is set it runs back and forth between
                         // 0 and numberFrames - 1, otherwise it wraps to 0.
-                        objects[i].animFrame = objects[i].animFrame + (float)(mDelta * objects[i].animDelta * (1f / objects[i].frameRate));
+                        objects[i].animFrame = objects[i].animFrame + mDelta * objects[i].animDelta * (1f / objects[i].frameRate);
                         if (objects[i].animFrame >= objects[i].numberFrames)
                         {
                             if (objects[i].animMirror == true)
