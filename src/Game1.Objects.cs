@@ -744,7 +744,7 @@ namespace Crocs_World_Construction_Kit
             IFolder rootFolder = FileSystem.Current.LocalStorage;
             // The file is created or replaced through PCLStorage to get the folder path. The
             // FileStream with FileMode.Create then truncates it and writes the XML.
-            var fielden = await rootFolder.CreateFileAsync("settings.xml", CreationCollisionOption.ReplaceExisting);
+            await rootFolder.CreateFileAsync("settings.xml", CreationCollisionOption.ReplaceExisting);
             XmlSerializer serializer = new XmlSerializer(typeof(settingsData));
             using (var stream = new FileStream(rootFolder.Path + "/" + "settings.xml", FileMode.Create))
             {
