@@ -47,7 +47,7 @@ namespace Tests
             WriteLevel(run, xRowGid);
             run.Set("menustate", 3);
             run.Call("loadLevelSelectScreen");
-            object row = run.Get<Array>("levelSelect").GetValue(0);
+            object row = run.Row("levelSelect", 0);
             run.Until(() => !(bool)GameRun.Member(row, "uninitialized") && GameRun.Member(row, "mapTexture") != null);
             run.ListTap(row, "getRectPlay");
             run.Until(() => run.Get<int>("gamestate") == 1);
@@ -55,7 +55,7 @@ namespace Tests
         }
 
         static object Player(GameRun run) => run.Get<object>("imagePlayer");
-        static object Obj(GameRun run, int i) => run.Get<Array>("objects").GetValue(i);
+        static object Obj(GameRun run, int i) => run.Row("objects", i);
         static void Put(object target, string name, object value) => target.GetType().GetField(name).SetValue(target, value);
         static T Of<T>(object target, string name) => (T)GameRun.Member(target, name);
         static bool Finished(GameRun run) => Await(run, (Task<bool>)run.Call("isLevelFinished", 1));
