@@ -83,7 +83,7 @@ namespace PCLStorage
             // As PCLStorage does, ReplaceExisting deletes the old file and creates a new one rather
             // than truncating it in place. On Linux, File.Create takes an exclusive advisory lock on
             // the file, so truncating in place fails with "being used by another process" while any
-            // reader still has the old file open (a level reader left to the GC, another process).
+            // reader still has the old file open, for example in another process.
             File.Delete(path);
             File.Create(path).Dispose();
             return Task.FromResult<IFile>(new FileSystemFile(path));
